@@ -1,0 +1,5 @@
+namespace Welledex.FinancialTools.CoreInterface.Models.Shop;
+
+public class ShopCustomerModel
+{
+}

@@ -1,0 +1,68 @@
+using Welledex.FinancialTools.Core.BaseProcess;
+using Welledex.FinancialTools.CoreInterface.Interfaces;
+using Welledex.FinancialTools.CoreInterface.Models;
+using Welledex.FinancialTools.CoreInterface.RenderModels;
+using Welledex.FinancialTools.Modules.Hatra.Config.HatraIocConfig;
+using TaxCollectData.Library.Abstraction;
+using TaxCollectData.Library.Business;
+using TaxCollectData.Library.Dto.Config;
+using TaxCollectData.Library.Dto.Properties;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Welledex.FinancialTools.Modules.Hatra.RenderProcess;
+
+public class InquiryByTimeRangeRenderProcess : RenderProcessBase<InquiryByTimeRangeInputRenderModel, InquiryByTimeRangeOutputRenderModel>, IInquiryByTimeRangeRenderProcess
+{
+    private readonly ITaxApis _api;
+    public InquiryByTimeRangeRenderProcess()
+    {
+        if (!string.IsNullOrEmpty(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxApiUrl))
+        {
+            TaxApiService.Instance.Init(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxMemoryId, new SignatoryConfig(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxPrivateKey), new NormalProperties(),
+            IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxApiUrl);
+        }
+        else
+        {
+            TaxApiService.Instance.Init(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxMemoryId, new SignatoryConfig(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxPrivateKey),  new NormalProperties());
+        }
+
+        _api = TaxApiService.Instance.TaxApis;
+    }
+
+    public override ErrorExceptionResult<InquiryByTimeRangeOutputRenderModel> RenderRun(InquiryByTimeRangeInputRenderModel model)
+    {
+        var result = new ErrorExceptionResult<InquiryByTimeRangeOutputRenderModel>();
+
+        try
+        {
+
+            var ctfiApi = _api.InquiryByTimeRange(model.SearchDateStart, model.SearchDateEnd);
+            if (ctfiApi == null)
+            {
+                result.IsSuccess = false;
+                result.ErrorMessage = "out Api Is Null";
+                return result;
+            }
+
+            foreach (var item in ctfiApi)
+            {
+                result.ListItems.Add(new InquiryByTimeRangeOutputRenderModel
+                {
+                    ReferenceNumber = item.ReferenceNumber,
+                    Uid = item.Uid,
+                    Status = item.Status,
+                    Data = item.Data,
+                    PacketType = item.PacketType,
+                    FiscalId = item.FiscalId
+                });
+            }
+        }
+        catch (Exception e)
+        {
+            result.IsSuccess = false;
+            result.ErrorMessage = e.Message;
+        }
+
+        return result;
+    }
+}

@@ -1,0 +1,30 @@
+using Welledex.FinancialTools.CoreInterface.Interfaces;
+using Welledex.FinancialTools.CoreInterface.Models;
+using Welledex.FinancialTools.CoreInterface.RenderModels;
+using Welledex.FinancialTools.Core.Config.CoreIocConfig;
+
+namespace Welledex.FinancialTools.Soa.RenderProcess;
+
+public class CheckBatchInvoicesRenderProcessSoa : ICheckBatchInvoicesRenderProcess
+{
+   
+    public ErrorExceptionResult<CheckInvoiceOutputRenderModel> Run(CheckBatchInvoicesInputRenderModel inputModel)
+    {
+        if (!IocConfig.GetInstanceStatusRegistery(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram
+                .ProgramName))
+        {
+            return new ErrorExceptionResult<CheckInvoiceOutputRenderModel>
+            {
+                IsSuccess = false,
+                ErrorMessage = "WELLEDEX Custom Error IocConfig Class: ICheckBatchInvoicesRenderProcess " + IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.ProgramName
+            };
+        }
+        return IocConfig.GetInstance<ICheckBatchInvoicesRenderProcess>(IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram
+            .ProgramName).Run(inputModel);
+    }
+
+    public void Dispose()
+    {
+        
+    }
+}
