@@ -2,6 +2,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Welledex.FinancialTools.Core.Services;
 using Welledex.FinancialTools.Core.Interfaces;
 using Welledex.FinancialTools.Core.Config;
+using Welledex.FinancialTools.CoreInterface.Config;
 using Welledex.FinancialTools.BusinessRepository.Interfaces;
 using Welledex.FinancialTools.Core.DbContext;
 using Microsoft.EntityFrameworkCore;

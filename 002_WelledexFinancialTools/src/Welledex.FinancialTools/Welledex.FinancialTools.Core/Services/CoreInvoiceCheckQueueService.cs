@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 using MongoDB.Bson;
 using Welledex.FinancialTools.BusinessRepository.Interfaces;
 using Welledex.FinancialTools.Core.BaseServices;

@@ -1,0 +1,19 @@
+namespace Welledex.FinancialTools.Core.Helper;
+
+/// <summary>
+/// The tax API keeps dates as Unix time in milliseconds (Indatim, Indati2m).
+/// </summary>
+public static class DateTimeHelper
+{
+    public static DateTime UnixTimestampToDateTime(long? unixTimestamp)
+    {
+        return unixTimestamp == null
+            ? DateTime.Now
+            : DateTimeOffset.FromUnixTimeMilliseconds(unixTimestamp.Value).LocalDateTime;
+    }
+
+    public static long DateTimeToUnixTimestamp(DateTime dateTime)
+    {
+        return new DateTimeOffset(dateTime).ToUnixTimeMilliseconds();
+    }
+}

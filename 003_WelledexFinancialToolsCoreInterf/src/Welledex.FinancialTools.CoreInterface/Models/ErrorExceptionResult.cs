@@ -1,0 +1,34 @@
+using Welledex.FinancialTools.CoreInterface.Enums;
+
+namespace Welledex.FinancialTools.CoreInterface.Models;
+
+public class ErrorExceptionResult
+{
+    public bool IsSuccess { get; set; } = true;
+    public string ErrorMessage { get; set; }
+    public ResultErrorTypeEnum ErrorType { get; set; }
+    public long TotalRowCount { get; set; }
+    public Dictionary<string, List<string>> errors { get; set; } = new();
+
+    public void HelperErrorExceptionResultInfoCopyto(ErrorExceptionResult target)
+    {
+        target.IsSuccess = IsSuccess;
+        target.ErrorMessage = ErrorMessage;
+        target.ErrorType = ErrorType;
+        foreach (var error in errors)
+            target.errors[error.Key] = error.Value;
+    }
+}
+
+public class ErrorExceptionResult<T> : ErrorExceptionResult
+{
+    public T Item { get; set; } = CreateItem();
+    public List<T> ListItems { get; set; } = new();
+
+    private static T CreateItem()
+    {
+        return typeof(T).IsValueType || typeof(T).GetConstructor(Type.EmptyTypes) == null
+            ? default
+            : Activator.CreateInstance<T>();
+    }
+}

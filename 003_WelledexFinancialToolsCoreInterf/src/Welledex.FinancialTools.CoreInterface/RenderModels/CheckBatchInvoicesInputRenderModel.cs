@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class CheckBatchInvoicesInputRenderModel
+{
+    public List<string> InvoiceIds { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class CheckInvoiceInputRenderModel
+{
+    public string InvoiceId { get; set; }
+}

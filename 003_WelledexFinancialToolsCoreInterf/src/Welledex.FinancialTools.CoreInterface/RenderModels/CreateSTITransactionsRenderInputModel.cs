@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class CreateSTITransactionsRenderInputModel
+{
+    public List<GetSaleAndReturnInvoicesOutputRenderModel> Invoices { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class CreateSTITransactionsRenderOutputModel
+{
+    public bool IsSuccessful { get; set; }
+}

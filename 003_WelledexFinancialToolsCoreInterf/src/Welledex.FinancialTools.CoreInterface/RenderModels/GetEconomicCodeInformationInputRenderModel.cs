@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class GetEconomicCodeInformationInputRenderModel
+{
+    public string EconomicCode { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class GetFiscalInformationInputRenderModel
+{
+    public string MemoryId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class InquiryByTimeInputRenderModel
+{
+    public string SearchDate { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class SendBatchInvoicesInputRenderModel
+{
+    public List<string> InvoiceIds { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels;
+
+public class SetBaseInfoSettingsOutputRenderModel
+{
+    public bool IsSuccessful { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace Welledex.FinancialTools.CoreInterface.RenderModels.Tax;
+
+public class InvoiceGetAllDbOutputRenderModel
+{
+}

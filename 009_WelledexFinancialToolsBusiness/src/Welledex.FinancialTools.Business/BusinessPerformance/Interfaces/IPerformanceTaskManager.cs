@@ -1,0 +1,5 @@
+namespace Welledex.FinancialTools.BusinessPerformance.Interfaces;
+
+public interface IPerformanceTaskManager
+{
+}

@@ -1,0 +1,11 @@
+using Welledex.FinancialTools.BusinessPerformance.Config;
+
+namespace Welledex.FinancialTools.BusinessPerformance.Performances;
+
+public static class PerformanceLogToolsHelper
+{
+    public static void ErrorToolsHelperSaveLogErrorManually(Exception exception, Type source, string message = "")
+    {
+        BusinessPerformanceIocConfig.IocConfig.InstancePerformanceLog.SaveLogError(exception, $"{source.FullName} {message}");
+    }
+}
