@@ -4,7 +4,7 @@ namespace Welledex.Cms.Share.Tools.Helper
 {
     public static class ClientJsonHelper
     {
-        public static string JsonHelperSerializeObject(object model)
+        public static string JsonHelperSerializeObject(this object model)
         {
             return JsonConvert.SerializeObject(model);
         }

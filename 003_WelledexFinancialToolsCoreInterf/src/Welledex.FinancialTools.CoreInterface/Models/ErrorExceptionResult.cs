@@ -10,6 +10,15 @@ public class ErrorExceptionResult
     public long TotalRowCount { get; set; }
     public Dictionary<string, List<string>> errors { get; set; } = new();
 
+    public void errorAdd(string source, ResultErrorTypeEnum errorType)
+    {
+        ErrorType = errorType;
+        ErrorMessage = $"{source}: {errorType}";
+        if (!errors.ContainsKey(source))
+            errors[source] = new List<string>();
+        errors[source].Add(errorType.ToString());
+    }
+
     public void HelperErrorExceptionResultInfoCopyto(ErrorExceptionResult target)
     {
         target.IsSuccess = IsSuccess;

@@ -4,7 +4,6 @@ using Welledex.FinancialTools.CoreInterface.Interfaces;
 using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.Poco;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
-using Welledex.FinancialTools.CoreInterface.StaticModels.TaxCollectModels;
 using Welledex.FinancialTools.Modules.Hatra.Config;
 using System;
 using TaxCollectData.Library.Abstraction;

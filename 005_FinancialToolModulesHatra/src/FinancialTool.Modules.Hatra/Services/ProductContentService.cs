@@ -1,4 +1,3 @@
-using Welledex.FinancialTools.BusinessRepositoryInterface.Interfaces;
 using Welledex.FinancialTools.BusinessRepository.Interfaces;
 using Welledex.FinancialTools.Core.BaseServices;
 using Welledex.FinancialTools.CoreInterface.Models;

@@ -2,7 +2,7 @@ using Welledex.FinancialTools.Core.BaseProcess;
 using Welledex.FinancialTools.CoreInterface.Interfaces;
 using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
-using Welledex.FinancialTools.Modules.Hatra.Config.HatraIocConfig;
+using static Welledex.FinancialTools.Modules.Hatra.Config.HatraIocConfig;
 using TaxCollectData.Library.Abstraction;
 using TaxCollectData.Library.Business;
 using TaxCollectData.Library.Dto.Config;

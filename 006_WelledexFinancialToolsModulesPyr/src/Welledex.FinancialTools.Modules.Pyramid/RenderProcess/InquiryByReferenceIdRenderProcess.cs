@@ -1,7 +1,6 @@
 using Welledex.FinancialTools.BusinessInterface.Models;
 using Welledex.FinancialTools.Core.BaseProcess;
 using Welledex.FinancialTools.Core.Config;
-using Welledex.FinancialTools.Core.Helpers;
 using Welledex.FinancialTools.Core.Interfaces;
 using Welledex.FinancialTools.CoreInterface.Entities;
 using Welledex.FinancialTools.CoreInterface.Interfaces;

@@ -1,14 +1,8 @@
-using IocUnlimitedRefactored.Interfaces;
 using Microsoft.EntityFrameworkCore;
-using Welledex.FinancialTools.BusinessRepositoryInterface.Interfaces;
 using Welledex.FinancialTools.Core.BaseServices;
-using Welledex.FinancialTools.Core.Implements;
-using Welledex.FinancialTools.Core.Wrappers;
 using Welledex.FinancialTools.CoreInterface.Enums;
 using Welledex.FinancialTools.CoreInterface.Models;
-using Welledex.FinancialTools.CoreInterface.Models.Pyramid;
 using Welledex.FinancialTools.CoreInterface.Models.Tax;
-using Welledex.FinancialTools.CoreInterface.Models.Trans;
 using Welledex.FinancialTools.CoreInterface.Poco;
 using Welledex.FinancialTools.Modules.Pyramid.Config;
 using Welledex.FinancialTools.Modules.Pyramid.DbContext;

@@ -1,7 +1,7 @@
 using Welledex.FinancialTools.CoreInterface.Interfaces;
 using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
-using Welledex.FinancialTools.Core.Config.CoreIocConfig;
+using static Welledex.FinancialTools.Core.Config.CoreIocConfig;
 
 namespace Welledex.FinancialTools.Soa.RenderProcess;
 

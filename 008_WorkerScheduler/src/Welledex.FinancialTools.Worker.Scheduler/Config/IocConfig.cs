@@ -1,13 +1,10 @@
 using AutoMapper;
-using Welledex.Cms.Share.Tools.Const;
 using Welledex.FinancialTools.Worker.Scheduler.MetaData;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Welledex.FinancialTools.CoreInterface.Enums;
 using Welledex.FinancialTools.Business.IocConfig;
 using Welledex.FinancialTools.Worker.Scheduler.Config;
-using Welledex.FinancialTools.BusinessInterface.Models.Mapper;
-using Welledex.FinancialTools.BusinessInterface.Models.MapperConfig;
 using Quartz.Spi;
 using Quartz;
 using Quartz.Impl;

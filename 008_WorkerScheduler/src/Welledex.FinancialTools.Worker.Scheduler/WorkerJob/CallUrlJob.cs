@@ -1,7 +1,6 @@
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Welledex.Cms.Share.Tools.Poco;
-using Welledex.FinancialTools.Worker.Scheduler.JobCustom;
 using Quartz;
 
 namespace Welledex.FinancialTools.Worker.Scheduler.WorkerJob

@@ -1,24 +1,18 @@
 using MongoDB.Bson;
 using Welledex.Cms.Share.Tools.Helper;
-using Welledex.FinancialTools.BusinessInterface.Interface;
 using Welledex.FinancialTools.BusinessInterface.Models;
 using Welledex.FinancialTools.Core.BaseProcess;
 using Welledex.FinancialTools.Core.Config;
 using Welledex.FinancialTools.Core.Interfaces;
 using Welledex.FinancialTools.Core.Poco;
 using Welledex.FinancialTools.CoreInterface.Entities;
-using Welledex.FinancialTools.CoreInterface.Enum;
 using Welledex.FinancialTools.CoreInterface.Interfaces;
 using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.Models.Tax;
-using Welledex.FinancialTools.CoreInterface.Asas;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
-using Welledex.FinancialTools.CoreInterface.Tools.Dto.Base.Welledex.FinancialTools.Core.Tools.Dto.Base;
 using Welledex.FinancialTools.Modules.Pyramid.Config;
 using Welledex.FinancialTools.Modules.PyramidInterface.Entities;
 using Welledex.FinancialTools.Modules.PyramidInterface.Interfaces;
-using Welledex.FinancialTools.Core.Process.LogServices;
-using Welledex.FinancialTools.Core.Utility;
 
 namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
 {

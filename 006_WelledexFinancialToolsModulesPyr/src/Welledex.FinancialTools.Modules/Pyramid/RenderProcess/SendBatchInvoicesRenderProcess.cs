@@ -9,9 +9,9 @@ using Welledex.FinancialTools.Modules.PyramidInterface.Interfaces;
 
 namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess;
 
-public  class SendBatchInvoicesRenderProcess : RenderProcessBase<SendInvoicesInputRenderModel, SendInvoiceOutputRenderModel>, ISendBatchInvoicesRenderProcess
+public  class SendBatchInvoicesRenderProcess : RenderProcessBase<SendBatchInvoicesInputRenderModel, SendInvoiceOutputRenderModel>, ISendBatchInvoicesRenderProcess
 {
-    public ErrorExceptionResult<SendInvoiceOutputRenderModel> Run(SendBatchInvoicesInputRenderModel inputModel)
+    public override ErrorExceptionResult<SendInvoiceOutputRenderModel> RenderRun(SendBatchInvoicesInputRenderModel inputModel)
     {
 
 

@@ -11,12 +11,12 @@ public class CmsConfigurationModel
 
 public class AppSettingsModel
 {
-    public FinancialProgramModel FinancialProgram { get; set; } = new();
+    public FinancialProgramCCModel FinancialProgram { get; set; } = new();
     public PerformanceLogModel PerformanceLog { get; set; } = new();
     public List<JobModel> Jobs { get; set; }
 }
 
-public class FinancialProgramModel
+public class FinancialProgramCCModel
 {
     public string ProgramName { get; set; }
     public string TaxApiUrl { get; set; }
