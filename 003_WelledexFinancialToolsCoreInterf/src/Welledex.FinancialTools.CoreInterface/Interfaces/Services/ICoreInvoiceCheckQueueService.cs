@@ -20,6 +20,6 @@ public interface ICoreInvoiceCheckQueueService : IWrapperBase<InvoiceCheckQueue>
 
     #region Read
     ErrorExceptionResult<InvoiceCheckQueue> GetAll(Expression<Func<IQueryable<InvoiceCheckQueue>, IQueryable<InvoiceCheckQueue>>> includeFunction);
-    ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceCheckQueue>, IQueryable<InvoiceCheckQueue>>> includeFunction);
+    ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceCheckQueue>, IQueryable<InvoiceCheckQueue>>> includeFunction = null);
     #endregion
 }

@@ -23,6 +23,6 @@ public interface ICoreInvoiceSendHistoryService : IWrapperBase<InvoiceSendHistor
 
     ErrorExceptionResult<InvoiceSendHistory> GetAll(Expression<Func<IQueryable<InvoiceSendHistory>, IQueryable<InvoiceSendHistory>>> includeFunction);
 
-    ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceSendHistory>, IQueryable<InvoiceSendHistory>>>? includeFunction);
+    ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceSendHistory>, IQueryable<InvoiceSendHistory>>>? includeFunction = null);
     #endregion
 }

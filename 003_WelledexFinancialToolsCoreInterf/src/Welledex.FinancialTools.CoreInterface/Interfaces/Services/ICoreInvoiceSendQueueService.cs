@@ -20,6 +20,6 @@ public interface ICoreInvoiceSendQueueService : IWrapperBase<InvoiceSendQueue>
 
     #region Read
     ErrorExceptionResult<InvoiceSendQueue> GetAll(Expression<Func<IQueryable<InvoiceSendQueue>, IQueryable<InvoiceSendQueue>>> includeFunction);
-    ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceSendQueue>, IQueryable<InvoiceSendQueue>>> includeFunction);
+    ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceSendQueue>, IQueryable<InvoiceSendQueue>>> includeFunction = null);
     #endregion
 }

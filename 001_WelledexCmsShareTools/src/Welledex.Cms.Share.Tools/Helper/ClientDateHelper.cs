@@ -1,0 +1,18 @@
+using System;
+using System.Globalization;
+
+namespace Welledex.Cms.Share.Tools.Helper
+{
+    public static class ClientDateHelper
+    {
+        /// <summary>
+        /// Now as a Jalali (Persian calendar) date and time: yyyy/MM/dd HH:mm:ss.
+        /// </summary>
+        public static string PersianDateMarker()
+        {
+            var now = DateTime.Now;
+            var calendar = new PersianCalendar();
+            return $"{calendar.GetYear(now):0000}/{calendar.GetMonth(now):00}/{calendar.GetDayOfMonth(now):00} {now:HH:mm:ss}";
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Welledex.FinancialTools.CoreInterface.Config;
+
+namespace Welledex.FinancialTools.Modules.Hatra.Config;
+
+public class HatraMapperProfile : AutoMapperConfigProfile
+{
+}
