@@ -1,3 +1,4 @@
+using Welledex.Cms.Share.Tools.Helper;
 using Welledex.FinancialTools.BusinessInterface.Models;
 using Welledex.FinancialTools.Core.BaseProcess;
 using Welledex.FinancialTools.Core.Config;
@@ -53,8 +54,8 @@ public class InquiryByReferenceIdRenderProcess : RenderProcessBase<InquiryByRefe
                     PacketType = itemResult.PacketType,
                     FiscalId = itemResult.FiscalId,
                     IsSucces = resultProcess.Success,
-                    Errors = resultProcess.Error.ToString(),
-                    Warnings = resultProcess.Warning.ToString(),
+                    Errors = resultProcess.Error.JsonHelperSerializeObject(),
+                    Warnings = resultProcess.Warning.JsonHelperSerializeObject(),
                 });
                 // invoicesendhistory
                 InvoiceSendHistory invoiceSendHistoryItem = null;
@@ -69,7 +70,7 @@ public class InquiryByReferenceIdRenderProcess : RenderProcessBase<InquiryByRefe
                     }
                     invoiceSendHistoryItem = invoiceSendHistoryResult.Item;
                     invoiceSendHistoryResult.Item.ResultJson = itemResult.Data?.ToString();
-                    invoiceSendHistoryResult.Item.ErrorsJson = resultProcess.Error.ToString();
+                    invoiceSendHistoryResult.Item.ErrorsJson = resultProcess.Error.JsonHelperSerializeObject();
                     var updateInvoiceSendHistoryResult = instanceService.Edit(invoiceSendHistoryResult.Item);
                     if (!updateInvoiceSendHistoryResult.IsSuccess)
                     {

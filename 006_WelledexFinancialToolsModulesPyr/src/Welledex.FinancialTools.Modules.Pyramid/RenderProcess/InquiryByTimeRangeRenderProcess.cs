@@ -1,3 +1,4 @@
+using Welledex.Cms.Share.Tools.Helper;
 using Welledex.FinancialTools.BusinessInterface.Models;
 using Welledex.FinancialTools.Core.BaseProcess;
 using Welledex.FinancialTools.Core.Config;
@@ -78,8 +79,8 @@ public class InquiryByTimeRangeRenderProcess : RenderProcessBase<InquiryByTimeRa
                     PacketType = itemResult.PacketType,
                     FiscalId = itemResult.FiscalId,
                     IsSucces = resultProcess.Success,
-                    Errors = resultProcess.Error.ToString(),
-                    Warnings = resultProcess.Warning.ToString(),
+                    Errors = resultProcess.Error.JsonHelperSerializeObject(),
+                    Warnings = resultProcess.Warning.JsonHelperSerializeObject(),
                 });
                 // invoicesendhistory
                 InvoiceSendHistory invoiceSendHistoryItem = null;
@@ -94,7 +95,7 @@ public class InquiryByTimeRangeRenderProcess : RenderProcessBase<InquiryByTimeRa
                     }
                     invoiceSendHistoryItem = invoiceSendHistoryResult.Item;
                     invoiceSendHistoryResult.Item.ResultJson = itemResult.Data?.ToString();
-                    invoiceSendHistoryResult.Item.ErrorsJson = resultProcess.Error.ToString();
+                    invoiceSendHistoryResult.Item.ErrorsJson = resultProcess.Error.JsonHelperSerializeObject();
                     var updateInvoiceSendHistoryResult = instanceService.Edit(invoiceSendHistoryResult.Item);
                     if (!updateInvoiceSendHistoryResult.IsSuccess)
                     {

@@ -124,8 +124,8 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                         PacketType = inquiryItem.PacketType,
                         FiscalId = inquiryItem.FiscalId,
                         IsSucces = inquiryProcessResultInfo.Success,
-                        Errors = inquiryProcessResultInfo.Error.ToString(),
-                        Warnings = inquiryProcessResultInfo.Warning.ToString(),
+                        Errors = inquiryProcessResultInfo.Error.JsonHelperSerializeObject(),
+                        Warnings = inquiryProcessResultInfo.Warning.JsonHelperSerializeObject(),
                     });
 
                     #endregion انتقال اطلاعات
@@ -150,7 +150,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                         invoiceSendHistoryObj = invoiceSendHistoryResultInfo.Item;
                         //انتظام اطلاعات
                         invoiceSendHistoryResultInfo.Item.ResultJson = inquiryItem.Data?.ToString();
-                        invoiceSendHistoryResultInfo.Item.ErrorsJson = inquiryProcessResultInfo.Error.ToString();
+                        invoiceSendHistoryResultInfo.Item.ErrorsJson = inquiryProcessResultInfo.Error.JsonHelperSerializeObject();
                         //ثبت اطلاعات
                         var editResultInfo = invoiceSendHisoryServices.Edit(invoiceSendHistoryResultInfo.Item);
                         if (!editResultInfo.IsSuccess)

@@ -85,8 +85,8 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                     PacketType = inquiryResult.Item.PacketType,
                     FiscalId = inquiryResult.Item.FiscalId,
                     IsSucces = inquiryProcessResult.Success,
-                    Errors = inquiryProcessResult.Error.ToString(),
-                    Warnings = inquiryProcessResult.Warning.ToString(),
+                    Errors = inquiryProcessResult.Error.JsonHelperSerializeObject(),
+                    Warnings = inquiryProcessResult.Warning.JsonHelperSerializeObject(),
                 };
 
                 #endregion انتقال اطلاعات
@@ -110,7 +110,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                     invoiceSendHistoryObj = invoiceResult.Item;
 
                     invoiceResult.Item.ResultJson = inquiryResult.Item.Data?.ToString();
-                    invoiceResult.Item.ErrorsJson = inquiryProcessResult.Error.ToString();
+                    invoiceResult.Item.ErrorsJson = inquiryProcessResult.Error.JsonHelperSerializeObject();
                     var editResultInfo = invoiceSendHisoryServices.Edit(invoiceResult.Item);
                     if (!editResultInfo.IsSuccess)
                     {
