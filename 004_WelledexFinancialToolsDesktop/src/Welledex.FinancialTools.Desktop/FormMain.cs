@@ -2,7 +2,7 @@ namespace Welledex.FinancialTools.Desktop
 {
     using Welledex.Cms.Share.Tools.Helper;
     using Welledex.FinancialTools.CoreInterface.RenderModels;
-    using Welledex.FinancialTools.Desktop.Config.DesktopIocConfig;
+    using static Welledex.FinancialTools.Desktop.Config.DesktopIocConfig;
     using Welledex.FinancialTools.Soa.RenderProcess;
     using System.Linq;
     using System.Windows.Forms;
@@ -428,6 +428,7 @@ namespace Welledex.FinancialTools.Desktop
             var input = new InvoiceGetOneDbInputRenderModel()
             {
                 InvoiceNumber = this.textBoxInvoiceNumber.Text,
+                Type = rdbDrug.Checked ? "0" : "4"
             };
             var output = _processSoa.Run(input);
             this.textBoxLog.Text = ClientJsonHelper.JsonHelperSerializeObject(output);

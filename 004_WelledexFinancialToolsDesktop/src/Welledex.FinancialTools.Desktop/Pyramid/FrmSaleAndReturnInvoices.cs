@@ -15,9 +15,9 @@ namespace Welledex.FinancialTools.Desktop
         public FrmSaleAndReturnInvoices()
         {
             InitializeComponent();
-            IFormatProvider culture = new CultureInfo("fa-FA", true);
-            txtFromDate.Text = ToDtoHelper.ConvertStringDateToPersianDate(DateTime.Now.GetDateTimeFormats(culture)[0].ToString());
-            txtToDate.Text = ToDtoHelper.ConvertStringDateToPersianDate(DateTime.Now.GetDateTimeFormats(culture)[0].ToString()); ;
+            var today = DateTime.Now.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture); // "fa-FA" is no culture under Mono
+            txtFromDate.Text = ToDtoHelper.ConvertStringDateToPersianDate(today);
+            txtToDate.Text = ToDtoHelper.ConvertStringDateToPersianDate(today);
             GridColumnSummaryItem item = new GridColumnSummaryItem(DevExpress.Data.SummaryItemType.Sum, "InvoiceAmount", "{0:n0}");
             gridView1.Columns["InvoiceAmount"].Summary.Add(item);
         }

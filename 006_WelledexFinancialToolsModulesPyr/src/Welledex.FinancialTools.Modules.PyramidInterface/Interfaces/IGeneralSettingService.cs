@@ -10,6 +10,7 @@ public interface IGeneralSettingService : IWrapperBase<GeneralSetting>
     ErrorExceptionResult<BaseInfoSettingsDtoModel> GetBaseInfo();
     ErrorExceptionResult SetBaseInfo(BaseInfoSettingsDtoModel model);
     ErrorExceptionResult SetStatusCheckService(bool status);
+    ErrorExceptionResult<bool> GetStatusCheckService();
     ErrorExceptionResult SetStatusCheckInternet(bool status);
     ErrorExceptionResult SetStatusCheckTaxApi(bool status, string message);
 }

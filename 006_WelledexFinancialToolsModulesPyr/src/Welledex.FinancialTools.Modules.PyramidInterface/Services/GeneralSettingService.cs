@@ -51,6 +51,23 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
             return SaveChanges();
         }
 
+        /// <summary>Whether the worker runs: the StatusCheckService row is "True" (false when the row is missing).</summary>
+        public ErrorExceptionResult<bool> GetStatusCheckService()
+        {
+            var result = new ErrorExceptionResult<bool>();
+            try
+            {
+                var value = CmsDbSet.Where(x => x.Name == GeneralSetting.NameStatusCheckService).Select(x => x.Value).FirstOrDefault();
+                result.Item = bool.TryParse(value, out var status) && status;
+            }
+            catch (Exception e)
+            {
+                result.IsSuccess = false;
+                result.ErrorMessage = e.Message;
+            }
+            return result;
+        }
+
         public ErrorExceptionResult SetStatusCheckInternet(bool status)
         {
             SetValue(GeneralSetting.NameStatusCheckInternet, status.ToString(), null);
