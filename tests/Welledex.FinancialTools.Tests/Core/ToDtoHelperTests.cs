@@ -23,12 +23,12 @@ public class ToDtoHelperTests
         var rows = new List<SaleAndReturnInvoiceDtoModel>
         {
             new() { InvoiceId = 7, InvoiceNo = "A-7", InvoiceType = type, InvoiceAmount = 1500m,
-                    CreatedOn = "2024/03/20", InvoiceDate = "2024/12/31", Description = "d" },
+                    CreatedOn = "2024/03/20", InvoiceDate = "2024/12/31", Description = "d", customer = "c" },
         };
 
         var dto = Assert.Single(rows.ToDto());
 
-        Assert.Equal((7L, "A-7", expectedType, expectedText, 1500m, "1403/01/01", "1403/10/11", "d"),
-            (dto.InvoiceId, dto.InvoiceNo, dto.InvoiceType, dto.InvoiceTypeStr, dto.InvoiceAmount, dto.CreatedOn, dto.InvoiceDate, dto.Description));
+        Assert.Equal((7L, "A-7", expectedType, expectedText, 1500m, "1403/01/01", "1403/10/11", "d", "c"),
+            (dto.InvoiceId, dto.InvoiceNo, dto.InvoiceType, dto.InvoiceTypeStr, dto.InvoiceAmount, dto.CreatedOn, dto.InvoiceDate, dto.Description, dto.customer));
     }
 }

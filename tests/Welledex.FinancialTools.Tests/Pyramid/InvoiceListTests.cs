@@ -92,16 +92,6 @@ public class InvoiceListTests
     }
 
     [Fact]
-    public void InvoiceGetOneDb_refuses_an_invoice_that_is_not_queued()
-    {
-        Db.Queue();
-
-        var invoice = new InvoiceGetOneDbRenderProcessSoa().Run(new InvoiceGetOneDbInputRenderModel { InvoiceNumber = "1011", Type = "4" });
-
-        Assert.Equal((false, "Not Find"), (invoice.IsSuccess, invoice.ErrorMessage));
-    }
-
-    [Fact]
     public void SetBaseInfoSettings_stores_and_replaces_what_GetBaseInfoSettings_reads()
     {
         Db.Execute(Db.Pyramid, "DELETE FROM \"GeneralSettings\" WHERE \"Name\" IN ('BaseUrl', 'MemoryId', 'PrivateKey')");

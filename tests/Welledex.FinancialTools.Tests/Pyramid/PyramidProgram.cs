@@ -51,18 +51,8 @@ internal static class PyramidProgram
     private sealed class OwnTaxApiServer : IDisposable
     {
         private readonly TaxApiStandInServer server = new();
-
-        public OwnTaxApiServer()
-        {
-            server.Start(0);
-            Cms.AppSettings.FinancialProgram.TaxApiUrl = server.BaseUrl;
-        }
-
-        public void Dispose()
-        {
-            server.Dispose();
-            Use();
-        }
+        public OwnTaxApiServer() { server.Start(0); Cms.AppSettings.FinancialProgram.TaxApiUrl = server.BaseUrl; }
+        public void Dispose() { server.Dispose(); Use(); }
     }
 
     /// <summary>Sends one queued invoice as FormMain's "send invoice" does and returns its row.</summary>

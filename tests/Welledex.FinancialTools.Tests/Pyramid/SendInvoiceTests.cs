@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
 using Welledex.FinancialTools.Modules.Pyramid.RenderProcess;
 using Welledex.FinancialTools.Soa.RenderProcess;
@@ -11,7 +12,7 @@ public class SendInvoiceTests
 {
     public SendInvoiceTests() => PyramidProgram.Use();
 
-    private static Welledex.FinancialTools.CoreInterface.Models.ErrorExceptionResult<SendInvoiceOutputRenderModel> Send(string invoiceId, string type = "4") =>
+    private static ErrorExceptionResult<SendInvoiceOutputRenderModel> Send(string invoiceId, string type = "4") =>
         new SendInvoiceRenderProcessSoa().Run(new SendInvoiceInputRenderModel { InvoiceId = invoiceId, Type = type });
 
     [Fact]

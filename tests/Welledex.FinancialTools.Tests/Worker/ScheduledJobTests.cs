@@ -24,7 +24,6 @@ namespace Welledex.FinancialTools.Tests.Worker;
 public class ScheduledJobTests
 {
     private const string EverySecond = "* * * * * ?";
-    private const string TaxApiFailed = "خطا در بررسی شناسه حافظه و یا کلید  خصوصی و یا  اتصال به سامانه مودیان";
 
     public ScheduledJobTests()
     {
@@ -36,11 +35,10 @@ public class ScheduledJobTests
     private sealed class LogLines : ILoggerProvider, ILogger
     {
         public readonly ConcurrentQueue<string> Lines = new();
-        public ILogger CreateLogger(string categoryName) => this;
-        public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
-        public bool IsEnabled(LogLevel logLevel) => true;
-        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter) =>
-            Lines.Enqueue(formatter(state, exception));
+        public ILogger CreateLogger(string category) => this;
+        public IDisposable? BeginScope<T>(T state) where T : notnull => null;
+        public bool IsEnabled(LogLevel level) => true;
+        public void Log<T>(LogLevel level, EventId id, T state, Exception? e, Func<T, Exception?, string> format) => Lines.Enqueue(format(state, e));
         public void Dispose() { }
     }
 
@@ -55,11 +53,8 @@ public class ScheduledJobTests
         services.AddLogging(logging => logging.AddProvider(log));
         services.AddSingleton<IJobFactory, CoreJobFactory>();
         services.AddSingleton<ISchedulerFactory>(new StdSchedulerFactory(new NameValueCollection { ["quartz.scheduler.instanceName"] = "test-" + Guid.NewGuid() }));
-        services.AddSingleton<NotificationJob>();
-        services.AddSingleton<LoggerJob>();
-        services.AddSingleton<CallUrlJob>();
-        services.AddSingleton<TaxTransactionCheckJob>();
-        services.AddSingleton<TaxTransactionSendJob>();
+        foreach (var job in new[] { typeof(NotificationJob), typeof(LoggerJob), typeof(CallUrlJob), typeof(TaxTransactionCheckJob), typeof(TaxTransactionSendJob) })
+            services.AddSingleton(job);
         services.AddSingleton(jobs.ToList());
         services.AddHostedService<SchedularWorker>();
         await using var provider = services.BuildServiceProvider();
@@ -126,7 +121,7 @@ public class ScheduledJobTests
             PyramidProgram.Use();
         }
 
-        Assert.Equal(("False", TaxApiFailed), TaxApiStatus());
+        Assert.Equal(("False", "خطا در بررسی شناسه حافظه و یا کلید  خصوصی و یا  اتصال به سامانه مودیان"), TaxApiStatus());
         Assert.Equal(0, Db.Row(1011).Status);
     }
 

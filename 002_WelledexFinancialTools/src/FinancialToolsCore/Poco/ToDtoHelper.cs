@@ -143,6 +143,9 @@ namespace Welledex.FinancialTools.Core.Poco
                     CreatedOn     = ConvertStringDateToPersianDate(agent.CreatedOn),
                     InvoiceDate   = ConvertStringDateToPersianDate(agent.InvoiceDate),
                     Description = agent.Description,
+                    warehouse = agent.warehouse,
+                    customer = agent.customer,
+                    store_code = agent.store_code,
                 });
             }
             return lstAgent;
