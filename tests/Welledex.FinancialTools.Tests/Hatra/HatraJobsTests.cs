@@ -1,4 +1,3 @@
-using System.Globalization;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
 using Welledex.FinancialTools.Modules.Hatra.Config;
 using Welledex.FinancialTools.Modules.HatraInterface.Interfaces;
@@ -23,8 +22,7 @@ public class HatraJobsTests : IDisposable
     {
         Db.Queue((1011, 5, 0, null));
         var row = PyramidProgram.Send(1011, "4");
-        var calendar = new PersianCalendar();
-        var today = $"{calendar.GetYear(DateTime.Now):0000}{calendar.GetMonth(DateTime.Now):00}{calendar.GetDayOfMonth(DateTime.Now):00}";
+        var today = Loopback.Jalali(DateTime.Now);
         UseHatra();
 
         var byUid = new InquiryByUidRenderProcessSoa().Run(new InquiryByUidInputRenderModel { Uid = row.ResultId!, MemoryId = PyramidProgram.MemoryId });

@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using Newtonsoft.Json;
 using Welledex.Cms.Share.Tools.Poco;
@@ -23,11 +22,7 @@ internal sealed class EchoServer : IDisposable
 
     public EchoServer()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Url = $"http://127.0.0.1:{port}/";
+        Url = Loopback.FreeUrl();
         listener.Prefixes.Add(Url);
         listener.Start();
         _ = Task.Run(Serve);

@@ -1,6 +1,3 @@
-using System.Globalization;
-using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using TaxApiServer;
 using Welledex.FinancialTools.Core.Interfaces;
@@ -74,12 +71,6 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
         return service.ProcessTaxApiInquiryData(item.PacketType!, item.Status!, item.Data?.ToString()!);
     }
 
-    private static string Jalali(DateTime date)
-    {
-        var pc = new PersianCalendar();
-        return $"{pc.GetYear(date):0000}{pc.GetMonth(date):00}{pc.GetDayOfMonth(date):00}";
-    }
-
     [Fact]
     public void CheckConnection_is_true_only_with_the_registered_key_and_a_listening_server()
     {
@@ -89,10 +80,7 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
         using (var service = CoreContainer.Get<ICoreTaxApiService>())
             Assert.False(service.CheckConnection(_api.Url, MemoryId, otherKey.ExportPkcs8PrivateKeyPem()));
 
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var deadUrl = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-        probe.Stop();
+        var deadUrl = Loopback.FreeUrl();
         using (var service = CoreContainer.Get<ICoreTaxApiService>())
         {
             // The SDK throws when the server cannot be reached; the callers catch it and count it as no connection.
@@ -160,14 +148,14 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
         Assert.True(byUid.IsSuccess, byUid.ErrorMessage);
         Assert.Equal((sent.ReferenceNumber, "SUCCESS"), (byUid.Item.ReferenceNumber, byUid.Item.Status));
 
-        var today = Jalali(DateTime.Now);
+        var today = Loopback.Jalali(DateTime.Now);
         var byDay = service.InquiryByTime(today);
-        var byRange = service.InquiryByTimeRange(Jalali(DateTime.Now.AddDays(-3)), today);
+        var byRange = service.InquiryByTimeRange(Loopback.Jalali(DateTime.Now.AddDays(-3)), today);
         Assert.True(byDay.IsSuccess && byRange.IsSuccess, byDay.ErrorMessage + byRange.ErrorMessage);
         Assert.Contains(sent.ReferenceNumber, byDay.ListItems.Select(i => i.ReferenceNumber));
         Assert.Contains(sent.ReferenceNumber, byRange.ListItems.Select(i => i.ReferenceNumber));
         Assert.DoesNotContain(sent.ReferenceNumber,
-            service.InquiryByTimeRange(Jalali(DateTime.Now.AddDays(-10)), Jalali(DateTime.Now.AddDays(-5))).ListItems.Select(i => i.ReferenceNumber));
+            service.InquiryByTimeRange(Loopback.Jalali(DateTime.Now.AddDays(-10)), Loopback.Jalali(DateTime.Now.AddDays(-5))).ListItems.Select(i => i.ReferenceNumber));
     }
 
     [Fact]
@@ -192,7 +180,7 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
         {
             s => s.GenerateTaxId(DateTime.Now, MemoryId, 1), s => s.Send(Invoice("x")), s => s.SetInvalidation(Invoice("x")),
             s => s.InquiryByReferenceId(new List<string> { "r" }), s => s.InquiryByUid("u", MemoryId),
-            s => s.InquiryByTime(Jalali(DateTime.Now)), s => s.InquiryByTimeRange(Jalali(DateTime.Now), Jalali(DateTime.Now))
+            s => s.InquiryByTime(Loopback.Jalali(DateTime.Now)), s => s.InquiryByTimeRange(Loopback.Jalali(DateTime.Now), Loopback.Jalali(DateTime.Now))
         };
         foreach (var call in calls)
         {
