@@ -31,13 +31,8 @@ public class ErrorExceptionResult
 
 public class ErrorExceptionResult<T> : ErrorExceptionResult
 {
-    public T Item { get; set; } = CreateItem();
-    public List<T> ListItems { get; set; } = new();
+    private static readonly bool ItemCanBeCreated = !typeof(T).IsValueType && typeof(T).GetConstructor(Type.EmptyTypes) != null;
 
-    private static T CreateItem()
-    {
-        return typeof(T).IsValueType || typeof(T).GetConstructor(Type.EmptyTypes) == null
-            ? default
-            : Activator.CreateInstance<T>();
-    }
+    public T Item { get; set; } = ItemCanBeCreated ? Activator.CreateInstance<T>() : default;
+    public List<T> ListItems { get; set; } = new();
 }
