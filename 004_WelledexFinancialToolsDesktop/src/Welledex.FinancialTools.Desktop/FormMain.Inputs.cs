@@ -4,10 +4,6 @@ using System.Windows.Forms;
 
 namespace Welledex.FinancialTools.Desktop
 {
-    /// <summary>
-    /// The input the two id lists lack (Reference Id list and selected-invoices list): Ctrl+V or the context menu's
-    /// "Paste" adds one id per line of the clipboard text, Delete (or "Remove") removes the selected id, "Clear" all.
-    /// </summary>
     public partial class FormMain
     {
         protected override void OnLoad(EventArgs e)
@@ -29,12 +25,10 @@ namespace Welledex.FinancialTools.Desktop
             var menu = new ContextMenuStrip();
             menu.Items.Add("Paste (one id per line)", null, (sender, e) => PasteIds(list, Clipboard.GetText()));
             menu.Items.Add("Remove", null, (sender, e) => RemoveSelectedId(list));
-            menu.Items.Add("Clear", null, (sender, e) => list.Items.Clear());
             list.ContextMenuStrip = menu;
         }
 
-        /// <summary>Adds each non-empty line of the text as one id; ids already in the list are skipped.</summary>
-        public static void PasteIds(ListBox list, string text)
+        private static void PasteIds(ListBox list, string text)
         {
             foreach (var id in (text ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).Where(x => x.Length > 0))
             {

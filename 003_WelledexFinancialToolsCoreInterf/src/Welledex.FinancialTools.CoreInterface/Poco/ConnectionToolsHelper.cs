@@ -5,15 +5,12 @@ namespace Welledex.FinancialTools.CoreInterface.Poco;
 
 public static class ConnectionToolsHelper
 {
-    /// <summary>
-    /// Pings the host; with no host given, the host of the tax API that the settings name.
-    /// </summary>
     public static bool CheckConnectionByPing(string host)
     {
-        if (string.IsNullOrEmpty(host))
-            host = new Uri(CoreInterfaceIocConfig.IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxApiUrl).Host;
         try
         {
+            if (string.IsNullOrEmpty(host))
+                host = new Uri(CoreInterfaceIocConfig.IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxApiUrl).Host;
             using var ping = new Ping();
             return ping.Send(host, 3000).Status == IPStatus.Success;
         }
