@@ -5,16 +5,10 @@ using static Welledex.FinancialTools.Desktop.Config.DesktopIocConfig;
 
 namespace Welledex.FinancialTools.Desktop
 {
-    /// <summary>
-    /// Base of the desktop forms: tells whether the worker service runs. The worker records it in the Pyramid
-    /// database's GeneralSettings row StatusCheckService (true from start to stop).
-    /// </summary>
     public class BaseForm : Form
     {
-        /// <summary>The worker's last known status: Running while StatusCheckService is true, else Stopped.</summary>
         protected ServiceControllerStatus serviceLastStatus = ServiceControllerStatus.Stopped;
 
-        /// <summary>Reads the worker's status into serviceLastStatus; false when it cannot be read.</summary>
         protected bool BaseServiceCheckStatus()
         {
             using (var generalSettingService = IocConfig.GetInstance<IGeneralSettingService>())

@@ -3,11 +3,7 @@ using System.Windows.Forms;
 
 namespace Welledex.FinancialTools.Desktop
 {
-    /// <summary>
-    /// Under Mono, a Button draws no text when the text's line is taller than the button's inner height; FormMain's
-    /// buttons are 23 px in the designer and scale to 21 px with Mono's default font. There they get a negative
-    /// vertical padding so their text shows.
-    /// </summary>
+    // Mono draws no text on a button shorter than its text line: FormMain's 21-px buttons get a negative padding
     public static class MonoDisplay
     {
         public static bool IsMono { get; } = Type.GetType("Mono.Runtime") != null;

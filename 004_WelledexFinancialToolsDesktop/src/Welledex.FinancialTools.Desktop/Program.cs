@@ -17,10 +17,6 @@ namespace Welledex.FinancialTools.Desktop
 {
     public static class Program
     {
-        /// <summary>
-        /// Reads appsettings.json beside the program, registers the container as the worker does and opens FormMain,
-        /// or FrmSaleAndReturnInvoices when the first argument is "sale-invoices".
-        /// </summary>
         [STAThread]
         public static void Main(string[] args)
         {
@@ -59,7 +55,6 @@ namespace Welledex.FinancialTools.Desktop
             Application.Run(saleInvoices ? (Form)new FrmSaleAndReturnInvoices() : new FormMain());
         }
 
-        /// <summary>Tax settings stored in GeneralSettings (SetBaseInfoSettings) override appsettings, as at the worker's start.</summary>
         private static void ActionSetBaseInfo()
         {
             try

@@ -5,9 +5,6 @@ namespace Welledex.Cms.Share.Tools.Helper
 {
     public static class ClientDateHelper
     {
-        /// <summary>
-        /// Now as a Jalali (Persian calendar) date and time: yyyy/MM/dd HH:mm:ss.
-        /// </summary>
         public static string PersianDateMarker()
         {
             var now = DateTime.Now;

@@ -1,8 +1,5 @@
 namespace Welledex.FinancialTools.Core.Helper;
 
-/// <summary>
-/// The tax API keeps dates as Unix time in milliseconds (Indatim, Indati2m).
-/// </summary>
 public static class DateTimeHelper
 {
     public static DateTime UnixTimestampToDateTime(long? unixTimestamp)

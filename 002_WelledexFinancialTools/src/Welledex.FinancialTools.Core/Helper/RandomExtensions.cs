@@ -1,9 +1,6 @@
 #if NETFRAMEWORK
 namespace Welledex.FinancialTools.Core.Helper;
 
-/// <summary>
-/// Random.NextInt64 of .NET 6 and later, for the net48 build.
-/// </summary>
 public static class RandomExtensions
 {
     public static long NextInt64(this Random random, long minValue, long maxValue)

@@ -1,8 +1,6 @@
 namespace Welledex.FinancialTools.CoreInterface.Enums;
 
-/// <summary>
-/// STITransactions.Status as checking an invoice sets it.
-/// </summary>
+// STITransactions.Status numbers that checking an invoice writes
 public enum InvoiceStatusEnum : byte
 {
     NoReference = 0,

@@ -1,8 +1,6 @@
 namespace Welledex.FinancialTools.CoreInterface.Enums;
 
-/// <summary>
-/// STITransactions.Status as sending an invoice sets it.
-/// </summary>
+// STITransactions.Status numbers that sending an invoice writes
 public enum SendStiEnum : byte
 {
     Error = 2,

@@ -2,9 +2,6 @@ using System.Data;
 
 namespace Welledex.FinancialTools.CoreInterface.Poco;
 
-/// <summary>
-/// Maps the rows of a data reader onto a model by column name; a value that does not convert is left out and noted in CastErrors.
-/// </summary>
 public class MapperDataReader
 {
     public List<CastErrorModel> CastErrors { get; } = new();

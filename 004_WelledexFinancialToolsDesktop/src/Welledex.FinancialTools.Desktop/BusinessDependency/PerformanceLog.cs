@@ -4,9 +4,6 @@ using Welledex.FinancialTools.BusinessPerformance.Interfaces;
 
 namespace Welledex.FinancialTools.Desktop.BusinessDependency
 {
-    /// <summary>
-    /// The performance log of the desktop program: writes to the console and to logs/desktop-&lt;date&gt;.log beside the program.
-    /// </summary>
     public class PerformanceLog : IPerformanceLog
     {
         private static readonly object Gate = new object();

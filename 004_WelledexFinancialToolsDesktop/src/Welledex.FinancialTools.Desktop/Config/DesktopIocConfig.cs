@@ -8,9 +8,6 @@ using Welledex.FinancialTools.Modules.Pyramid.Config;
 
 namespace Welledex.FinancialTools.Desktop.Config
 {
-    /// <summary>
-    /// The desktop program's registrations in the one container, as the worker's WorkerSchedulerIocConfig does.
-    /// </summary>
     public class DesktopIocConfig
     {
         public static IWelledexCmsFactoryIocConfig IocConfig { get; private set; }

@@ -3,12 +3,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Welledex.FinancialTools.Modules.PyramidInterface.Entities;
 
-/// <summary>
-/// A named setting or status of the program (table GeneralSettings in the Pyramid database), one row per Name.
-/// Base information: Name BaseUrl / MemoryId / PrivateKey, Value the text.
-/// Statuses: Name StatusCheckService / StatusCheckInternet / StatusCheckTaxApi, Value bool.ToString() ("True"/"False"),
-/// Description the message that goes with it, UpdatedOn when it was set.
-/// </summary>
 [Table("GeneralSettings")]
 public class GeneralSetting
 {

@@ -9,9 +9,6 @@ using Welledex.FinancialTools.Modules.PyramidInterface.Interfaces;
 
 namespace Welledex.FinancialTools.Modules.Pyramid.Services
 {
-    /// <summary>
-    /// The program's settings and statuses in GeneralSettings, one row per name.
-    /// </summary>
     public class GeneralSettingService : ServiceMsSqlBase<GeneralSetting>, IGeneralSettingService
     {
         public GeneralSettingService() : base(PyramidIocConfig.IocConfig.GetInstance<IMsSqlUnitOfWork<PyramidDbContext>>())
@@ -51,7 +48,6 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
             return SaveChanges();
         }
 
-        /// <summary>Whether the worker runs: the StatusCheckService row is "True" (false when the row is missing).</summary>
         public ErrorExceptionResult<bool> GetStatusCheckService()
         {
             var result = new ErrorExceptionResult<bool>();

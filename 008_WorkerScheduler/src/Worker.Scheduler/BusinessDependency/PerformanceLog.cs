@@ -3,9 +3,6 @@ using Welledex.FinancialTools.BusinessPerformance.Interfaces;
 
 namespace Welledex.FinancialTools.Worker.Scheduler.BusinessDependency;
 
-/// <summary>
-/// The performance log of the worker: writes to the NLog log.
-/// </summary>
 public class PerformanceLog : IPerformanceLog
 {
     private static readonly Logger logger = LogManager.GetLogger("PerformanceLog");

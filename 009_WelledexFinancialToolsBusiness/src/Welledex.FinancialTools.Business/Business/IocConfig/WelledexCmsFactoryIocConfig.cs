@@ -5,10 +5,6 @@ using Welledex.FinancialTools.BusinessPerformance.Interfaces;
 
 namespace Welledex.FinancialTools.Business.IocConfig;
 
-/// <summary>
-/// The one container of the program: every XxxIocConfig.Register gets it and registers its classes here.
-/// GetInstance gives a new object per call, UseClassSingleton one object for all calls.
-/// </summary>
 public class WelledexCmsFactoryIocConfig : IWelledexCmsFactoryIocConfig
 {
     public static readonly IWelledexCmsFactoryIocConfig binder = new WelledexCmsFactoryIocConfig();

@@ -2,11 +2,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace Welledex.FinancialTools.BusinessRepository.BaseDB;
 
-/// <summary>
-/// Base of the program's contexts. The MsSql name stands for SQL Server, which Pyramid uses; here PostgreSQL (Npgsql)
-/// stands in. The connection string is taken by name from the ConnectionStrings the start-up hands on;
-/// createTables makes the context create its tables in an empty database.
-/// </summary>
+// MsSql stands for SQL Server, which Pyramid uses; PostgreSQL (Npgsql) stands in for it here
 public abstract class BaseDbContextMsSql : Microsoft.EntityFrameworkCore.DbContext
 {
     public static Dictionary<string, string> ConnectionStrings { get; } = new();
