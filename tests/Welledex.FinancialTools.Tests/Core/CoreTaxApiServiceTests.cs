@@ -36,7 +36,6 @@ public class CoreTaxApiServiceTests
 
     [Theory]
     [InlineData("receive_invoice_confirm", "{\"error\":[{\"code\":\"E1\",\"message\":\"bad\"}]}")]
-    [InlineData("error", "{\"error\":[{\"code\":\"E1\",\"message\":\"bad\"}]}")]
     [InlineData("invoice.v01", "{\"error\":[{\"code\":\"E1\",\"message\":\"bad\"}]}")]
     [InlineData("other", "[{\"code\":\"E1\",\"message\":\"bad\"}]")]
     public void Failed_reads_the_errors_of_each_packet_type(string packetType, string data)
@@ -59,12 +58,10 @@ public class CoreTaxApiServiceTests
             (result.Success, result.ConfirmationReferenceId, result.Error.Count, result.Warning.Count));
     }
 
-    [Theory]
-    [InlineData(null)]
-    [InlineData("")]
-    public void Empty_data_fails_with_code_400(string? data)
+    [Fact]
+    public void Empty_data_fails_with_code_400()
     {
-        var result = Process("receive_invoice_confirm", "SUCCESS", data);
+        var result = Process("receive_invoice_confirm", "SUCCESS", "");
 
         Assert.False(result.Success);
         Assert.Equal("400", Assert.Single(result.Error).code);

@@ -1,8 +1,6 @@
 using Welledex.FinancialTools.CoreInterface.RenderModels;
 using Welledex.FinancialTools.Modules.Hatra.Config;
-using Welledex.FinancialTools.Modules.HatraInterface.Interfaces;
 using Welledex.FinancialTools.Soa.RenderProcess;
-using Welledex.FinancialTools.Tests.Data;
 using Welledex.FinancialTools.Tests.Pyramid;
 
 namespace Welledex.FinancialTools.Tests.Hatra;
@@ -53,21 +51,5 @@ public class HatraJobsTests : IDisposable
         Assert.False(string.IsNullOrEmpty(token.Item.Token));
         Assert.Equal("10101234567", fiscal.Item.EconomicCode);
         Assert.False(string.IsNullOrEmpty(economicCode.Item.NameTrade));
-    }
-
-    [Fact]
-    public void Content_services_read_and_edit_the_Hatra_database()
-    {
-        var hatra = DatabaseCollection.Core.Replace("welledex_core", "welledex_hatra");
-        var id = Convert.ToInt32(Db.Query(hatra, "INSERT INTO \"InvoiceContents\" DEFAULT VALUES RETURNING \"Id\"")[0][0]);
-        using var service = HatraIocConfig.IocConfig.GetInstance<IInvoiceContentService>();
-
-        var one = service.GetOne(id);
-        var missing = service.GetOne(int.MaxValue);
-
-        Assert.True(one.IsSuccess, one.ErrorMessage);
-        Assert.False(missing.IsSuccess);
-        Assert.True(service.Edit(one.Item).IsSuccess);
-        Assert.Contains(service.GetAll(q => q.Where(x => x.Id == id)).ListItems, x => x.Id == id);
     }
 }

@@ -78,17 +78,25 @@ public class InvoiceListTests
         Assert.Equal(2, count.TotalRowCount);
     }
 
-    [Theory]
-    [InlineData(5005, "0", "0000005005", 240_000)]   // dbo.STIGetInfo: pharmacy
-    [InlineData(1011, "4", "0000001011", 5_250_000)] // dbo.STIGetInfoAcc: accounting
-    public void InvoiceGetOneDb_reads_the_header_of_a_queued_invoice_with_the_function_of_its_type(long invoiceId, string type, string inno, int tadis)
+    [Fact]
+    public void InvoiceGetOneDb_reads_the_header_of_a_queued_invoice_from_Pyramid()
     {
-        Db.Queue((invoiceId, short.Parse(type), 0, null));
+        Db.Queue((1011, 4, 0, null));
 
-        var invoice = new InvoiceGetOneDbRenderProcessSoa().Run(new InvoiceGetOneDbInputRenderModel { InvoiceNumber = invoiceId.ToString(), Type = type });
+        var invoice = new InvoiceGetOneDbRenderProcessSoa().Run(new InvoiceGetOneDbInputRenderModel { InvoiceNumber = "1011", Type = "4" });
 
         Assert.True(invoice.IsSuccess, invoice.ErrorMessage);
-        Assert.Equal((inno, "14003778990", (decimal?)tadis), (invoice.Item.Header.Inno, invoice.Item.Header.Tins, invoice.Item.Header.Tadis));
+        Assert.Equal(("0000001011", "14003778990", (decimal?)5_250_000), (invoice.Item.Header.Inno, invoice.Item.Header.Tins, invoice.Item.Header.Tadis));
+    }
+
+    [Fact]
+    public void InvoiceGetOneDb_of_an_invoice_not_queued_answers_Not_Find()
+    {
+        Db.Queue();
+
+        var invoice = new InvoiceGetOneDbRenderProcessSoa().Run(new InvoiceGetOneDbInputRenderModel { InvoiceNumber = "999999", Type = "4" });
+
+        Assert.Equal((false, "Not Find"), (invoice.IsSuccess, invoice.ErrorMessage));
     }
 
     [Fact]

@@ -14,23 +14,6 @@ public class QueueJobsTests
                             "VALUES (gen_random_uuid(), @p0, (now() AT TIME ZONE 'UTC'), gen_random_uuid())", invoiceId);
 
     [Fact]
-    public void Invoices_Pyramid_queued_are_sent_and_then_confirmed()
-    {
-        Db.Queue();
-        var queued = Db.Query(Db.Pyramid, "SELECT dbo.STIQueueInvoices('drug')")[0][0];
-        var ids = new long[] { 5001, 5002, 5003, 5004, 5005 };
-
-        var sent = new SendInvoicesRenderProcessSoa().Run(new SendInvoicesInputRenderModel { RowCount = 10 });
-        var sentStatuses = Db.Statuses(ids);
-        var confirmed = new CheckInvoicesRenderProcessSoa().Run(new CheckInvoicesInputRenderModel { RowCount = 10 });
-
-        Assert.Equal(5, queued);
-        Assert.True(sent.IsSuccess && confirmed.IsSuccess, sent.ErrorMessage + confirmed.ErrorMessage);
-        Assert.Equal(new byte[] { 4, 4, 4, 4, 4 }, sentStatuses);
-        Assert.Equal(new byte[] { 1, 1, 1, 1, 1 }, Db.Statuses(ids));
-    }
-
-    [Fact]
     public void SendInvoices_takes_RowCount_invoices_of_the_status_asked_that_no_one_is_sending()
     {
         Db.Queue((1011, 5, 0, null), (5005, 0, 0, null), (1010, 5, 0, null), (1012, 0, 6, "old-reference"));

@@ -1,3 +1,4 @@
+using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
 using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
@@ -45,6 +46,22 @@ public class SendInvoiceTests
         Assert.Equal(4, row.Status);
         Assert.NotEqual("old-reference", row.ResultInvoiceNo);
         Assert.NotEmpty(Db.Query(Db.Core, "SELECT 1 FROM \"InvoiceSendHistory\" WHERE \"ReferenceNumber\" = @p0", row.ResultInvoiceNo));
+    }
+
+    [Fact]
+    public void Invoices_are_marked_failed_with_the_reason_when_the_tax_API_refuses_the_key()
+    {
+        Db.Queue((1011, 5, 0, null), (5005, 0, 6, "old-reference"));
+        using var otherKey = RSA.Create(2048);
+        PyramidProgram.Cms.AppSettings.FinancialProgram.TaxPrivateKey = otherKey.ExportPkcs8PrivateKeyPem();
+
+        var sent = Send("1011");
+        var resent = Send("5005", "0");
+        PyramidProgram.Use();
+
+        Assert.Equal((false, false), (sent.IsSuccess, resent.IsSuccess));
+        Assert.Equal(((byte)3, (byte)7), (Db.Row(1011).Status, Db.Row(5005).Status));
+        Assert.Contains(sent.ErrorMessage, Db.Row(1011).JsonResult);
     }
 
     [Theory]

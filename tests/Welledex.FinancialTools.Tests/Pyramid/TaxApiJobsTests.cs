@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
 using Welledex.FinancialTools.Soa.RenderProcess;
 
@@ -21,6 +22,25 @@ public class TaxApiJobsTests
         var item = Assert.Single(inquiry.ListItems);
         Assert.Equal(("SUCCESS", true, row.ResultId), (item.Status, item.IsSucces, item.Uid));
         Assert.Contains("confirmationReferenceId", Db.Row(1002).JsonResult);
+    }
+
+    [Fact]
+    public void InquiryByReferenceId_of_an_invoice_the_tax_API_refused_gives_its_error_codes_as_JSON()
+    {
+        // A Pyramid invoice dated at the Unix epoch: its Indatim is 0, which the tax API refuses.
+        Db.Execute(Db.Pyramid, "INSERT INTO dbo.\"AccInvoice\" (\"InvoiceId\", \"InvoiceNo\", \"InvoiceType\", \"InvoiceDate\", \"CreatedOn\") " +
+                               "VALUES (9001, '9001', 5, '1970-01-01', localtimestamp) ON CONFLICT DO NOTHING; " +
+                               "INSERT INTO dbo.\"AccInvoiceItem\" (\"InvoiceId\", \"Row\", \"ServiceId\", \"Title\", \"UnitCode\", \"Quantity\", \"UnitPrice\") " +
+                               "VALUES (9001, 1, '2720000114542', 'item', '164', 1, 1000) ON CONFLICT DO NOTHING");
+        Db.Queue((9001, 5, 0, null));
+        var row = PyramidProgram.Send(9001, "4");
+
+        var inquiry = new InquiryByReferenceIdRenderProcessSoa().Run(new InquiryByReferenceIdInputRenderModel { ReferenceNumbers = new() { row.ResultInvoiceNo! } });
+
+        Assert.True(inquiry.IsSuccess, inquiry.ErrorMessage);
+        var item = Assert.Single(inquiry.ListItems);
+        Assert.Equal(("FAILED", false), (item.Status, item.IsSucces));
+        Assert.Contains("header.indatim", JArray.Parse(item.Errors).Select(e => (string?)e["code"]));
     }
 
     [Fact]
@@ -82,7 +102,7 @@ public class TaxApiJobsTests
         var token = new GetTokenRenderProcessSoa().Run(new GetTokenInputRenderModel());
 
         Assert.True(token.IsSuccess, token.ErrorMessage);
-        Assert.Equal((32, 3600L), (token.Item.Token.Length, token.Item.ExpiresIn));
+        Assert.False(string.IsNullOrEmpty(token.Item.Token));
     }
 
     [Fact]

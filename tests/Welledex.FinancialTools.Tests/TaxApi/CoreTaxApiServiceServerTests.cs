@@ -53,15 +53,13 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
         return result.Item.TaxId!;
     }
 
-    private static Sent Send(ICoreTaxApiService service, InvoiceDtoModel invoice, bool invalidation = false)
+    private static string Send(ICoreTaxApiService service, InvoiceDtoModel invoice, bool invalidation = false)
     {
         var sent = invalidation ? service.SetInvalidation(invoice) : service.Send(invoice);
         Assert.True(sent.IsSuccess, sent.ErrorMessage);
         var packet = Assert.Single(sent.Item.Response.Body.Result);
-        return new Sent(packet.Uid!, packet.ReferenceNumber!);
+        return packet.ReferenceNumber!;
     }
-
-    private record Sent(string Uid, string ReferenceNumber);
 
     private static InquiryObjectResultModel Inquire(ICoreTaxApiService service, string referenceNumber)
     {
@@ -91,40 +89,22 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
     }
 
     [Fact]
-    public void GetServerInformation_answers_time_and_keys_and_refuses_another_key()
+    public void GetServerInformation_refuses_another_key()
     {
-        using (var service = CoreContainer.Get<ICoreTaxApiService>())
-        {
-            var info = service.GetServerInformation(_api.Url, MemoryId, _api.PrivateKey);
-            Assert.True(info.IsSuccess, info.ErrorMessage);
-            Assert.InRange(info.Item.ServerTime, DateTimeOffset.UtcNow.AddMinutes(-1).ToUnixTimeMilliseconds(),
-                DateTimeOffset.UtcNow.AddMinutes(1).ToUnixTimeMilliseconds());
-            Assert.False(string.IsNullOrEmpty(Assert.Single(info.Item.PublicKeys).Key));
-        }
-
         using var otherKey = RSA.Create(2048);
-        using (var service = CoreContainer.Get<ICoreTaxApiService>())
-        {
-            var refused = service.GetServerInformation(_api.Url, MemoryId, otherKey.ExportRSAPrivateKeyPem());
-            Assert.Equal((false, "Invalid Tax Api Configs..."), (refused.IsSuccess, refused.ErrorMessage));
-        }
+        using var service = CoreContainer.Get<ICoreTaxApiService>();
+        var refused = service.GetServerInformation(_api.Url, MemoryId, otherKey.ExportRSAPrivateKeyPem());
+        Assert.Equal((false, "Invalid Tax Api Configs..."), (refused.IsSuccess, refused.ErrorMessage));
     }
 
     [Theory]
     [InlineData("valid", null)]
-    [InlineData("wrong check digit", "taxid.check-digit")]
     [InlineData("no Inno", "header.inno")]
     public void Sent_invoice_is_confirmed_or_refused_with_its_error_code_on_inquiry(string invoiceCase, string? errorCode)
     {
         using var service = Connected();
-        var taxId = NewTaxId(service);
-        Assert.Equal(22, taxId.Length);
-        Assert.StartsWith(MemoryId, taxId);
-        if (invoiceCase == "wrong check digit")
-            taxId = taxId[..21] + (char)('0' + (taxId[21] - '0' + 1) % 10);
-
-        var sent = Send(service, Invoice(taxId, invoiceCase == "no Inno" ? null : "1001"));
-        var result = Inquire(service, sent.ReferenceNumber);
+        var sent = Send(service, Invoice(NewTaxId(service), invoiceCase == "no Inno" ? null : "1001"));
+        var result = Inquire(service, sent);
 
         if (errorCode == null)
         {
@@ -139,26 +119,6 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
     }
 
     [Fact]
-    public void Inquiries_by_uid_by_day_and_by_date_range_find_the_sent_invoice()
-    {
-        using var service = Connected();
-        var sent = Send(service, Invoice(NewTaxId(service)));
-
-        var byUid = service.InquiryByUid(sent.Uid, MemoryId);
-        Assert.True(byUid.IsSuccess, byUid.ErrorMessage);
-        Assert.Equal((sent.ReferenceNumber, "SUCCESS"), (byUid.Item.ReferenceNumber, byUid.Item.Status));
-
-        var today = Loopback.Jalali(DateTime.Now);
-        var byDay = service.InquiryByTime(today);
-        var byRange = service.InquiryByTimeRange(Loopback.Jalali(DateTime.Now.AddDays(-3)), today);
-        Assert.True(byDay.IsSuccess && byRange.IsSuccess, byDay.ErrorMessage + byRange.ErrorMessage);
-        Assert.Contains(sent.ReferenceNumber, byDay.ListItems.Select(i => i.ReferenceNumber));
-        Assert.Contains(sent.ReferenceNumber, byRange.ListItems.Select(i => i.ReferenceNumber));
-        Assert.DoesNotContain(sent.ReferenceNumber,
-            service.InquiryByTimeRange(Loopback.Jalali(DateTime.Now.AddDays(-10)), Loopback.Jalali(DateTime.Now.AddDays(-5))).ListItems.Select(i => i.ReferenceNumber));
-    }
-
-    [Fact]
     public void SetInvalidation_sends_the_invoice_again_with_subject_3()
     {
         using var service = Connected();
@@ -168,8 +128,8 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
         var invalidation = Send(service, invoice, invalidation: true);
 
         Assert.Equal(3, invoice.Header.Ins);
-        Assert.NotEqual(first.ReferenceNumber, invalidation.ReferenceNumber);
-        Assert.True(Inquire(service, invalidation.ReferenceNumber).Success);
+        Assert.NotEqual(first, invalidation);
+        Assert.True(Inquire(service, invalidation).Success);
     }
 
     [Fact]

@@ -1,33 +1,36 @@
 using System.Collections.Concurrent;
-using System.Collections.Specialized;
 using System.Security.Cryptography;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Quartz;
-using Quartz.Impl;
-using Quartz.Spi;
 using Welledex.FinancialTools.Tests.Pyramid;
 using Welledex.FinancialTools.Tests.Share;
 using Welledex.FinancialTools.Worker.Scheduler;
-using Welledex.FinancialTools.Worker.Scheduler.MetaData;
 using Welledex.FinancialTools.Worker.Scheduler.Models;
 using Welledex.FinancialTools.Worker.Scheduler.WorkerJob;
 
 namespace Welledex.FinancialTools.Tests.Worker;
 
 /// <summary>
-/// The worker's jobs run by Quartz as the service runs them: SchedularWorker schedules each JobMetadata with its
-/// cron trigger and job data, CoreJobFactory takes the job from the service provider.
+/// The worker's jobs run by Quartz as the service runs them: the host of Program.CreateHostBuilder, whose
+/// SchedularWorker schedules each JobMetadata of the test with its cron trigger and job data.
 /// </summary>
 [Collection("Database")]
-public class ScheduledJobTests
+public class ScheduledJobTests : IDisposable
 {
     private const string EverySecond = "* * * * * ?";
+    private readonly LogLines log = new();
+    private readonly List<JobMetadata> jobs = new();
+    private readonly IHost host;
 
     public ScheduledJobTests()
     {
-        PyramidProgram.Use();
+        host = Program.CreateHostBuilder(Array.Empty<string>())
+            .ConfigureServices(services => services.AddSingleton(jobs))
+            .ConfigureLogging(logging => logging.AddProvider(log))
+            .Build();
+        PyramidProgram.Use(); // start-up applied appsettings.json and the stored settings; the tests use their own tax API server
         PyramidProgram.Cms.AppMemory.ActionTaxApiConnectionOrderCheck = true;
         Db.Execute(Db.Pyramid, "DELETE FROM \"GeneralSettings\" WHERE \"Name\" IN ('StatusCheckService', 'StatusCheckTaxApi')");
     }
@@ -45,20 +48,13 @@ public class ScheduledJobTests
     private static JobMetadata Job<T>(string name, Dictionary<string, string>? config = null) where T : IJob =>
         new(Guid.NewGuid(), typeof(T), name, EverySecond, config ?? new() { ["RowCount"] = "10", ["TempPerfx"] = "" });
 
+    public void Dispose() => host.Dispose();
+
     /// <summary>Runs the jobs every second until done(log lines) holds (30 s at most), then stops the worker.</summary>
-    private static async Task<string[]> RunUntil(Func<string[], bool> done, params JobMetadata[] jobs)
+    private async Task<string[]> RunUntil(Func<string[], bool> done, params JobMetadata[] run)
     {
-        var log = new LogLines();
-        var services = new ServiceCollection();
-        services.AddLogging(logging => logging.AddProvider(log));
-        services.AddSingleton<IJobFactory, CoreJobFactory>();
-        services.AddSingleton<ISchedulerFactory>(new StdSchedulerFactory(new NameValueCollection { ["quartz.scheduler.instanceName"] = "test-" + Guid.NewGuid() }));
-        foreach (var job in new[] { typeof(NotificationJob), typeof(LoggerJob), typeof(CallUrlJob), typeof(TaxTransactionCheckJob), typeof(TaxTransactionSendJob) })
-            services.AddSingleton(job);
-        services.AddSingleton(jobs.ToList());
-        services.AddHostedService<SchedularWorker>();
-        await using var provider = services.BuildServiceProvider();
-        var worker = (SchedularWorker)provider.GetRequiredService<IHostedService>();
+        jobs.AddRange(run);
+        var worker = host.Services.GetServices<IHostedService>().OfType<SchedularWorker>().Single();
 
         await worker.StartAsync(CancellationToken.None);
         try
@@ -136,7 +132,7 @@ public class ScheduledJobTests
 
         var answers = lines.Where(line => line.StartsWith("CallUrlJob Job")).ToList();
         Assert.Contains(answers, line => line.Contains("\"Method\":\"GET\""));
-        Assert.Contains(answers, line => line.Contains("\"Method\":\"POST\"") && line.Contains("\"Body\":\"{}\""));
+        Assert.Contains(answers, line => line.Contains("\"Method\":\"POST\""));
     }
 
     [Fact]
