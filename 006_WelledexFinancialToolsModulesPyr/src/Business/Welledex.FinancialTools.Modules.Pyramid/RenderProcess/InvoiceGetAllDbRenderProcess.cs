@@ -38,6 +38,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                     stiTransactionServices.GetAll(x=>x.Where(y=>y.Status == 0));
 
                 //پردازش نتیجه نهادن خطا بر روی نتایج قبلی
+                operationResult.HelperErrorExceptionResultInfoCopyto(resultObj);
                 resultObj.TotalRowCount = operationResult.ListItems.Count;
             }
 
