@@ -28,7 +28,7 @@ namespace Welledex.FinancialTools.Core.Services
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public ErrorExceptionResult DeleteId(long id)
+        public ErrorExceptionResult DeleteId(Guid id)
         {
             var resultErro = new ErrorExceptionResult<InvoiceSendQueue>();
             if (IsNullOrDefault(id))
@@ -37,7 +37,7 @@ namespace Welledex.FinancialTools.Core.Services
                 resultErro.ErrorMessage = "Id Is Null Or Ziro";
                 return resultErro;
             }
-            InvoiceSendQueue model = CmsDbSet.AsNoTracking().Where(x => x.InvoiceId.Equals(id)).FirstOrDefault();
+            InvoiceSendQueue model = CmsDbSet.AsNoTracking().Where(x => x.Id.Equals(id)).FirstOrDefault();
             if (model == null || model.Id.Equals("") || model.Id.Equals(null) || model.Id.Equals(0) || model.Id.Equals(ObjectId.Empty))
             {
                 resultErro.IsSuccess = false;

@@ -68,19 +68,26 @@ public abstract class QueueServiceTests<TRow, TService> where TRow : class, new(
     }
 
     [Fact]
-    public void DeleteInvoiceId_removes_the_row_and_then_answers_not_found()
+    public void DeleteInvoiceId_and_DeleteId_remove_only_their_row_and_then_answer_not_found()
     {
-        long invoiceId = NewInvoiceId(), other = NewInvoiceId();
+        long invoiceId = NewInvoiceId(), byId = NewInvoiceId(), other = NewInvoiceId();
         Queue(Row(invoiceId, Guid.NewGuid()));
+        var row = Row(byId, Guid.NewGuid());
+        Queue(row);
         Queue(Row(other, Guid.NewGuid()));
 
         using (var service = Open())
+        {
             Assert.True(((dynamic)service).DeleteInvoiceId(invoiceId).IsSuccess);
-        Assert.Equal((0L, 1L), (Count(invoiceId), Count(other)));
+            Assert.True(((dynamic)service).DeleteId(((dynamic)row).Id).IsSuccess);
+        }
+        Assert.Equal((0L, 0L, 1L), (Count(invoiceId), Count(byId), Count(other)));
 
         using (var service = Open())
         {
             ErrorExceptionResult again = ((dynamic)service).DeleteInvoiceId(invoiceId);
+            Assert.Equal((false, "Not Find"), (again.IsSuccess, again.ErrorMessage));
+            again = ((dynamic)service).DeleteId(((dynamic)row).Id);
             Assert.Equal((false, "Not Find"), (again.IsSuccess, again.ErrorMessage));
         }
     }

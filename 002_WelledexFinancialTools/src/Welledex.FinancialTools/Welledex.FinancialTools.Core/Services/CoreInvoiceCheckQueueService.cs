@@ -23,7 +23,7 @@ namespace Welledex.FinancialTools.Core.Services
         }
 
 
-        public ErrorExceptionResult DeleteId(long id)
+        public ErrorExceptionResult DeleteId(Guid id)
         {
             var _Result_Delete = new ErrorExceptionResult<InvoiceCheckQueue>();
             if (IsNullOrDefault(id))

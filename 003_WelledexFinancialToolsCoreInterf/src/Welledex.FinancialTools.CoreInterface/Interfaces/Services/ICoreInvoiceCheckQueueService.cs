@@ -8,7 +8,7 @@ namespace Welledex.FinancialTools.Core.Interfaces;
 public interface ICoreInvoiceCheckQueueService : IWrapperBase<InvoiceCheckQueue>
 {
     #region Delete
-    ErrorExceptionResult DeleteId(long entityId);
+    ErrorExceptionResult DeleteId(Guid entityId);
     ErrorExceptionResult DeleteInvoiceId(long invoceId);
     ErrorExceptionResult DeleteExpired();
     #endregion
