@@ -96,10 +96,14 @@ public class ApiServerBaseTests
             var get = new ApiServerBase("");
             Assert.Equal("", await get.CallApiGetAsync(server.Url + "missing", null));
             Assert.Equal((false, "StatusCode: NotFound"), (get.IsSuccess, get.ErrorMessage));
+            await get.CallApiGetAsync(server.Url + "echo", null);
+            Assert.True(get.IsSuccess);
 
             var post = new ApiServerBase("");
             Assert.Equal("", await post.CallApiPostAsync(server.Url + "missing", new Echo(), null));
             Assert.Equal((false, "StatusCode: NotFound"), (post.IsSuccess, post.ErrorMessage));
+            await post.CallApiPostAsync<Echo, Echo>(server.Url + "echo", new Echo(), null);
+            Assert.True(post.IsSuccess);
         }
 
         var down = new ApiServerBase("");

@@ -128,6 +128,7 @@ namespace Welledex.Cms.Share.Tools.Poco
             where TOutput:class ,new()
         {
             TOutput retOut = new TOutput();
+            this.IsSuccess = true;
             try
             {
                 Uri url = new Uri(CorectPathUrlChar (urlStr));
@@ -177,7 +178,7 @@ namespace Welledex.Cms.Share.Tools.Poco
         public async Task<string> CallApiPostAsync<TInput>(string urlStr, TInput model, Dictionary<string, string> Headers)
             where TInput : class
         {
-          
+            this.IsSuccess = true;
             try
             {
                 Uri url = new Uri(CorectPathUrlChar(urlStr));
@@ -231,6 +232,7 @@ namespace Welledex.Cms.Share.Tools.Poco
       where TOutput : class, new()
         {
             TOutput retOut = new TOutput();
+            this.IsSuccess = true;
             try
             {
                 Uri url = new Uri(CorectPathUrlChar(urlStr));
@@ -282,6 +284,7 @@ namespace Welledex.Cms.Share.Tools.Poco
       where TOutput : class, new()
         {
             TOutput retOut = new TOutput();
+            this.IsSuccess = true;
             try
             {
                 Uri url = new Uri(CorectPathUrlChar(urlStr));
@@ -324,6 +327,7 @@ namespace Welledex.Cms.Share.Tools.Poco
         public async Task<string> CallApiGetAsync(string urlStr, Dictionary<string, string> Headers)
             
         {
+            this.IsSuccess = true;
             try
             {
                 Uri url = new Uri(CorectPathUrlChar(urlStr));
@@ -367,6 +371,7 @@ namespace Welledex.Cms.Share.Tools.Poco
          where TOutput : class, new()
         {
             TOutput retOut = new TOutput();
+            this.IsSuccess = true;
             try
             {
                 Uri url = new Uri(CorectPathUrlChar(urlStr));
