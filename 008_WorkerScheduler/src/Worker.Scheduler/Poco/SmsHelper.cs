@@ -35,8 +35,8 @@ internal static class SmsHelper
         {
             try
             {
-                var parameter = parameterFormat.Replace("$to", toNumber)
-                    .Replace("$message", message);
+                var parameter = parameterFormat.Replace("$to", WebUtility.UrlEncode(toNumber))
+                    .Replace("$message", WebUtility.UrlEncode(message));
                 rs.IsSuccess = false;
                 rs.Item = Web_Request_post(url, parameter);
                 rs.IsSuccess = true;
