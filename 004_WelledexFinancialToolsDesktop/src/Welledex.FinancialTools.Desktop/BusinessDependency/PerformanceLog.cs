@@ -30,6 +30,9 @@ namespace Welledex.FinancialTools.Desktop.BusinessDependency
             catch (IOException)
             {
             }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
     }
 
