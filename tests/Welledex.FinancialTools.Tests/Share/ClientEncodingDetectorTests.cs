@@ -8,6 +8,7 @@ public class ClientEncodingDetectorTests
     [Theory]
     [InlineData("utf8-bom", "utf-8")]
     [InlineData("utf8", "utf-8")]
+    [InlineData("utf8-four-byte", "utf-8")]
     [InlineData("utf16-bom", "utf-16")]
     [InlineData("charset", "iso-8859-1")]
     public void DetectTextFileEncoding_reads_bom_byte_pattern_or_charset(string content, string expected)
@@ -16,6 +17,7 @@ public class ClientEncodingDetectorTests
         {
             "utf8-bom" => Encoding.UTF8.GetPreamble().Concat(Encoding.UTF8.GetBytes("فاکتور فروش 12")).ToArray(),
             "utf8" => Encoding.UTF8.GetBytes("فاکتور فروش شماره ۱۲ برای مشتری"),
+            "utf8-four-byte" => Encoding.UTF8.GetBytes("فاکتور 😀 فروش شماره ۱۲"),
             "utf16-bom" => Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes("invoice 12")).ToArray(),
             _ => Encoding.ASCII.GetBytes("<html><head><meta content=\"text/html; charset=iso-8859-1\"></head></html>"),
         };

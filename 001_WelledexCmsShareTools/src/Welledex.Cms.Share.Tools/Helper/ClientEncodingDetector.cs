@@ -122,7 +122,7 @@ namespace Welledex.Cms.Share.Tools.Helper
                     utf8 = true; continue;
                 }
 
-                if (b[i] >= 0xE0 && b[i] <= 0xF0
+                if (b[i] >= 0xE0 && b[i] <= 0xEF
                     && b[i + 1] >= 0x80 && b[i + 1] < 0xC0
                     && b[i + 2] >= 0x80 && b[i + 2] < 0xC0)
                 {   /* ((224))0xE0 (224) A0–BF overlong 3-byte
