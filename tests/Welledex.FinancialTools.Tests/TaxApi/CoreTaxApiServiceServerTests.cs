@@ -72,10 +72,8 @@ public class CoreTaxApiServiceServerTests : IClassFixture<TaxApiServerFixture>
     [Fact]
     public void CheckConnection_is_true_only_with_the_registered_key_and_a_listening_server()
     {
-        Connected().Dispose();
-
         using var otherKey = RSA.Create(2048);
-        using (var service = CoreContainer.Get<ICoreTaxApiService>())
+        using (var service = Connected())
             Assert.False(service.CheckConnection(_api.Url, MemoryId, otherKey.ExportPkcs8PrivateKeyPem()));
 
         var deadUrl = Loopback.FreeUrl();

@@ -43,6 +43,7 @@ internal class CoreTaxApiService : BaseServices.ServiceBase<InvoiceDtoModel>, IC
 
     public void Init(string? taxApiUrl, string? taxMemoryId, string? taxPrivateKey)
     {
+        isInit = false;
         TaxApiService.Instance.Init(taxMemoryId,
             new SignatoryConfig(StringHelper.CleanKey(taxPrivateKey), null),
             new NormalProperties(ClientType.Client, ""), taxApiUrl);
