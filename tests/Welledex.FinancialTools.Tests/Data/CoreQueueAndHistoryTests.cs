@@ -174,7 +174,7 @@ public class CoreInvoiceSendHistoryServiceTests
             edited.ErrorsJson = "[{\"code\":\"E1\"}]";
             edited.Status = 5;
             var result = service.Edit(edited);
-            Assert.True(result.IsSuccess, result.ErrorMessage);
+            Assert.Equal((true, edited.Id, (byte)5), (result.IsSuccess, result.Item.Id, result.Item.Status));
         }
 
         using (var service = Open())

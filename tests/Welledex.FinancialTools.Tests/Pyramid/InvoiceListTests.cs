@@ -66,6 +66,8 @@ public class InvoiceListTests
         Assert.True(all.IsSuccess, all.ErrorMessage);
         var invoice = Assert.Single(all.Item);
         Assert.Equal((1011L, "ارسال نشده", "فروش"), (invoice.InvoiceId, invoice.StatusStr, invoice.TypeStr));
+        var undated = new GetAllInvoicesRenderProcess().Run(new GetAllInvoicesInputRenderModel { Status = 0 });
+        Assert.Equal(1011L, Assert.Single(undated.Item).InvoiceId);
     }
 
     [Fact]

@@ -138,8 +138,9 @@ namespace Welledex.FinancialTools.Core.Services
             fieldsInfo.Add("TaxId");
             fieldsInfo.Add("IrTaxId");
 
-            EntityStateChangeTo(result.Item, Microsoft.EntityFrameworkCore.EntityState.Modified);
+            EntityStateChangeTo(item, Microsoft.EntityFrameworkCore.EntityState.Modified);
             this.Context.Update<InvoiceSendHistory>(item, model, fieldsInfo);
+            result.Item = item;
 
 
             try

@@ -50,7 +50,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 			var result = new ErrorExceptionResult<List<STITransaction>>();
 
 			var _li = CmsDbSet.AsQueryable().Where(x => (x.Status == status || status == null) && (x.Type == type || type == null)
-			 && (x.CreatedOn >= fromDate && x.CreatedOn <= toDate));
+			 && (x.CreatedOn >= fromDate || fromDate == null) && (x.CreatedOn <= toDate || toDate == null));
 
 			result.Item = _li.ToList();
 
@@ -173,8 +173,9 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 
 			model.ResultDate = DateTime.Now;
 
-			EntityStateChangeTo(result.Item, EntityState.Modified);
+			EntityStateChangeTo(_item, EntityState.Modified);
 			Context.Update(_item, model, exceptEdit);
+			result.Item = _item;
 
 			var editResult = SaveChanges();
 
