@@ -55,4 +55,17 @@ public class QueueJobsTests
         Assert.Equal(new byte[] { 4, 4, 0 }, sentStatuses);
         Assert.Equal(new byte[] { 1, 1, 0 }, Db.Statuses(1011, 5005, 1012));
     }
+
+    [Fact]
+    public void Batch_send_and_check_report_the_listed_invoice_that_fails()
+    {
+        Db.Queue((1011, 5, 0, null), (5005, 0, 1, "ref"), (1012, 0, 4, null));
+
+        var sent = new SendBatchInvoicesRenderProcessSoa().Run(new SendBatchInvoicesInputRenderModel { InvoiceIds = new() { "1011", "5005" } });
+        var confirmed = new CheckBatchInvoicesRenderProcessSoa().Run(new CheckBatchInvoicesInputRenderModel { InvoiceIds = new() { "1011", "1012" } });
+
+        Assert.Equal((false, "وضعیت ردیف برای ارسال  مورد تایید نمی باشد"), (sent.IsSuccess, sent.ErrorMessage));
+        Assert.Equal((false, "This Invoice Don't have reference number or uid."), (confirmed.IsSuccess, confirmed.ErrorMessage));
+        Assert.Equal(1, Db.Row(1011).Status);
+    }
 }

@@ -42,6 +42,8 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
             {
                 var invoice = new CheckInvoiceRenderProcess();
                 var res = invoice.Run(new CheckInvoiceInputRenderModel() { InvoiceId = item.InvoiceId.ToString() });
+                if (!res.IsSuccess)
+                    res.HelperErrorExceptionResultInfoCopyto(result);
                 result.ListItems.Add(res.Item);
             }
 

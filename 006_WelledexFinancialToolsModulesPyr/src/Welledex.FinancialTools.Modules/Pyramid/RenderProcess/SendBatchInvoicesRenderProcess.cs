@@ -43,6 +43,8 @@ public  class SendBatchInvoicesRenderProcess : RenderProcessBase<SendBatchInvoic
                 InvoiceId= sTiTransaction.InvoiceId.ToString(),
                 Type=sTiTransaction.Type.ToString()
             });
+            if (!sendBatchInvoice.IsSuccess)
+                sendBatchInvoice.HelperErrorExceptionResultInfoCopyto(res);
             res.ListItems.Add(sendBatchInvoice.Item);
         }
 
