@@ -45,6 +45,19 @@ public class CheckInvoiceTests
         Assert.Equal(history + 1, Db.HistoryCount(1011));
     }
 
+    [Fact]
+    public void Sent_invoice_with_a_uid_and_no_reference_number_is_checked_by_its_uid()
+    {
+        Db.Queue((1011, 5, 0, null));
+        PyramidProgram.Send(1011, "4");
+        Db.Execute(Db.Pyramid, "UPDATE \"STITransactions\" SET \"ResultInvoiceNo\" = NULL WHERE \"InvoiceId\" = 1011");
+
+        var result = Check(1011);
+
+        Assert.True(result.IsSuccess && result.Item.Success, result.ErrorMessage);
+        Assert.Equal(1, Db.Row(1011).Status);
+    }
+
     [Theory]
     [InlineData(true, 5, "header.tins")]  // FAILED: confirmation error
     [InlineData(false, 6, "NOT_FOUND")]   // unknown reference: resend with the same number

@@ -2,7 +2,10 @@ using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
 using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
+using Welledex.FinancialTools.Modules.Pyramid.Config;
 using Welledex.FinancialTools.Modules.Pyramid.RenderProcess;
+using Welledex.FinancialTools.Modules.PyramidInterface.Entities;
+using Welledex.FinancialTools.Modules.PyramidInterface.Interfaces;
 using Welledex.FinancialTools.Soa.RenderProcess;
 
 namespace Welledex.FinancialTools.Tests.Pyramid;
@@ -62,6 +65,37 @@ public class SendInvoiceTests
         Assert.Equal((false, false), (sent.IsSuccess, resent.IsSuccess));
         Assert.Equal(((byte)3, (byte)7), (Db.Row(1011).Status, Db.Row(5005).Status));
         Assert.Contains(sent.ErrorMessage, Db.Row(1011).JsonResult);
+    }
+
+    [Fact]
+    public void Edit_saves_the_row_and_returns_the_edited_row()
+    {
+        Db.Queue((1011, 5, 0, null));
+        STITransaction row;
+        using (var service = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
+            row = service.GetOneByInvoiceId(1011).Item;
+        row.Status = 2;
+
+        using (var service = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
+        {
+            var edited = service.Edit(row);
+            Assert.Equal((true, row.Id, (byte)2), (edited.IsSuccess, edited.Item.Id, edited.Item.Status));
+        }
+        Assert.Equal(2, Db.Row(1011).Status);
+    }
+
+    [Fact]
+    public void Invoice_and_invalidation_fail_with_the_reason_when_the_tax_API_cannot_be_reached()
+    {
+        Db.Queue((1011, 5, 0, null), (1012, 0, 0, null));
+        PyramidProgram.Cms.AppSettings.FinancialProgram.TaxApiUrl = Loopback.FreeUrl();
+
+        var sent = Send("1011");
+        var invalidation = new SendInvalidationInvoicesRenderProcess().Run(new SendInvoiceInputRenderModel { InvoiceId = "1012", Type = "0" });
+        PyramidProgram.Use();
+
+        Assert.Equal((false, false), (sent.IsSuccess, invalidation.IsSuccess));
+        Assert.Equal((sent.ErrorMessage, invalidation.ErrorMessage), (Db.Row(1011).JsonResult, Db.Row(1012).JsonResult));
     }
 
     [Theory]

@@ -153,6 +153,8 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                         }
                     }
 
+                    res.IsSuccess = false;
+                    res.ErrorMessage = resStiTransaction.Item.JsonResult;
                     PyramidIocConfig.IocConfig.GetCmsConfiguration.AppMemory.ActionTaxApiConnectionOrderCheck = true;
                     return res;
                 }

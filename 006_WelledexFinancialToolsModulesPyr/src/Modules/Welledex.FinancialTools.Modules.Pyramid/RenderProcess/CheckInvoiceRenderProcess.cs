@@ -104,8 +104,12 @@ public class CheckInvoiceRenderProcess : RenderProcessBase<CheckInvoiceInputRend
             }
             #endregion
             #region get invoice from tax
-            taxApiInquiryRes = taxApiService.InquiryByReferenceId(new()
+            taxApiInquiryRes = string.IsNullOrEmpty(invoice.ResultInvoiceNo)
+                ? taxApiService.InquiryByUid(invoice.ResultId, taxApiSettings.TaxMemoryId)
+                : taxApiService.InquiryByReferenceId(new()
             { invoice.ResultInvoiceNo! });
+            if (string.IsNullOrEmpty(invoice.ResultInvoiceNo))
+                taxApiInquiryRes.ListItems.Add(taxApiInquiryRes.Item);
             if (!taxApiInquiryRes.IsSuccess)
             {
                 taxApiInquiryRes.HelperErrorExceptionResultInfoCopyto(result);

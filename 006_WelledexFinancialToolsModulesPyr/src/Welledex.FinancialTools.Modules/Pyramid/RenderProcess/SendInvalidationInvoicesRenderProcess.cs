@@ -114,6 +114,8 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
                     }
                 }
 
+                res.IsSuccess = false;
+                res.ErrorMessage = sTiTransactionResult.Item.JsonResult;
                 PyramidIocConfig.IocConfig.GetCmsConfiguration.AppMemory.ActionTaxApiConnectionOrderCheck = true;
                 return res;
             
