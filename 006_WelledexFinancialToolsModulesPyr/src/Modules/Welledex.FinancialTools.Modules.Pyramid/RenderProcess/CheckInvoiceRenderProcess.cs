@@ -104,12 +104,14 @@ public class CheckInvoiceRenderProcess : RenderProcessBase<CheckInvoiceInputRend
             }
             #endregion
             #region get invoice from tax
-            taxApiInquiryRes = string.IsNullOrEmpty(invoice.ResultInvoiceNo)
-                ? taxApiService.InquiryByUid(invoice.ResultId, taxApiSettings.TaxMemoryId)
-                : taxApiService.InquiryByReferenceId(new()
-            { invoice.ResultInvoiceNo! });
             if (string.IsNullOrEmpty(invoice.ResultInvoiceNo))
+            {
+                taxApiInquiryRes = taxApiService.InquiryByUid(invoice.ResultId, taxApiSettings.TaxMemoryId);
                 taxApiInquiryRes.ListItems.Add(taxApiInquiryRes.Item);
+            }
+            else
+                taxApiInquiryRes = taxApiService.InquiryByReferenceId(new()
+            { invoice.ResultInvoiceNo! });
             if (!taxApiInquiryRes.IsSuccess)
             {
                 taxApiInquiryRes.HelperErrorExceptionResultInfoCopyto(result);
