@@ -26,10 +26,10 @@ DB_CORE=welledex_core
 DB_PYRAMID=welledex_pyramid
 DB_HATRA=welledex_hatra
 
-CORE_SQL="$ROOT/002_WelledexFinancialTools/Database/core.sql"
-PYRAMID_SQL="$ROOT/006_WelledexFinancialToolsModulesPyr/Database/pyramid.sql"
+CORE_SQL="$ROOT/src/Welledex.FinancialTools.Core/Database/core.sql"
+PYRAMID_SQL="$ROOT/src/Welledex.FinancialTools.Modules.Pyramid/Database/pyramid.sql"
 PYRAMID_HOST_SQL="$ROOT/stubs/PyramidDatabase/pyramid-host.sql"
-HATRA_SQL="$ROOT/005_FinancialToolModulesHatra/Database/hatra.sql"
+HATRA_SQL="$ROOT/src/Welledex.FinancialTools.Modules.Hatra/Database/hatra.sql"
 
 RESET=0
 SEED=0

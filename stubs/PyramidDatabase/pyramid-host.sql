@@ -23,7 +23,7 @@
 --
 -- Re-applied cleanly on every run of db/setup.sh: the whole dbo schema is dropped and made again.
 -- Apply it as the role the program connects with (welledex), after
--- 006_WelledexFinancialToolsModulesPyr/Database/pyramid.sql (STIQueueInvoices writes public."STITransactions").
+-- src/Welledex.FinancialTools.Modules.Pyramid/Database/pyramid.sql (STIQueueInvoices writes public."STITransactions").
 
 DROP SCHEMA IF EXISTS dbo CASCADE;
 CREATE SCHEMA dbo;
