@@ -40,8 +40,6 @@ namespace Welledex.Cms.Share.Tools.Helper
 
         public static Encoding DetectTextFileEncoding(FileStream sr, int taster = 1000)
         {
-            string ss1 = sr.Length.ToString();
-
             byte[] b = new byte[sr.Length];
             sr.Position = 0;
             sr.Read(b, 0, (int)sr.Length);
@@ -49,8 +47,6 @@ namespace Welledex.Cms.Share.Tools.Helper
         }
         public static Encoding DetectTextFileEncoding(StreamReader sr, int taster = 1000)
         {
-            string ss1 = sr.BaseStream.Length.ToString();
-
             byte[] b = new byte[sr.BaseStream.Length];
             sr.BaseStream.Position = 0;
             sr.BaseStream.Read(b, 0, (int)sr.BaseStream.Length);

@@ -46,7 +46,7 @@ namespace Welledex.FinancialTools.Core.Poco
                 Tdis = model.Tdis,
                 Tinb = model.Tinb,
                 Tins = model.Tins,
-                Tob = (int)model.Tob,
+                Tob = model.Tob,
                 Tocv = model.Tocv,
                 Todam = model.Todam,
                 Tonw = model.Tonw,
@@ -58,63 +58,63 @@ namespace Welledex.FinancialTools.Core.Poco
 
         }
         public static List<InvoiceBodyDto> ToDto(this List<InvoiceBodyDtoModel> model) {
-            var lstAgent = new List<InvoiceBodyDto>();
-            foreach (var agent in model)
+            var bodies = new List<InvoiceBodyDto>();
+            foreach (var body in model)
             {
-                lstAgent.Add(new InvoiceBodyDto
+                bodies.Add(new InvoiceBodyDto
                 {
-                    Adis = agent.Adis,
-                    Am = agent.Am,
-                    Bros = agent.Bros,
-                    Bsrn = agent.Bsrn,
-                    Cfee = agent.Cfee,
-                    Consfee = agent.Consfee,
-                    Cop = agent.Cop,
-                    Dis = agent.Dis,
-                    Exr = agent.Exr,
-                    Fee = agent.Fee,
-                    Mu = agent.Mu,
-                    Nw = agent.Nw,
-                    Odam = agent.Odam,
-                    Odr = agent.Odr,
-                    Odt = agent.Odt,
-                    Olam = agent.Olam,
-                    Olr = agent.Olr,
-                    Olt = agent.Olt,
-                    Prdis = agent.Prdis,
-                    Spro = agent.Spro,
-                    Sscv = agent.Sscv,
-                    Ssrv = agent.Ssrv,
-                    Sstid = agent.Sstid,
-                    Sstt = agent.Sstt,
-                    Tcpbs = agent.Tcpbs,
-                    Tsstam = agent.Tsstam,
-                    Vam = agent.Vam,
-                    Vop = agent.Vop,
-                    Vra = agent.Vra,
+                    Adis = body.Adis,
+                    Am = body.Am,
+                    Bros = body.Bros,
+                    Bsrn = body.Bsrn,
+                    Cfee = body.Cfee,
+                    Consfee = body.Consfee,
+                    Cop = body.Cop,
+                    Dis = body.Dis,
+                    Exr = body.Exr,
+                    Fee = body.Fee,
+                    Mu = body.Mu,
+                    Nw = body.Nw,
+                    Odam = body.Odam,
+                    Odr = body.Odr,
+                    Odt = body.Odt,
+                    Olam = body.Olam,
+                    Olr = body.Olr,
+                    Olt = body.Olt,
+                    Prdis = body.Prdis,
+                    Spro = body.Spro,
+                    Sscv = body.Sscv,
+                    Ssrv = body.Ssrv,
+                    Sstid = body.Sstid,
+                    Sstt = body.Sstt,
+                    Tcpbs = body.Tcpbs,
+                    Tsstam = body.Tsstam,
+                    Vam = body.Vam,
+                    Vop = body.Vop,
+                    Vra = body.Vra,
                 });
             }
-            return lstAgent;
+            return bodies;
         }
         public static List<PaymentDto> ToDto(this List<InvoicePaymentDtoModel> model)
         {
-            var lstAgent = new List<PaymentDto>();
-            foreach (var agent in model)
+            var payments = new List<PaymentDto>();
+            foreach (var payment in model)
             {
-                lstAgent.Add(new PaymentDto
+                payments.Add(new PaymentDto
                 {
-                    Acn = string.IsNullOrEmpty(agent.Acn)? null: agent.Acn,
-                    Iinn = string.IsNullOrEmpty(agent.Iinn) ? null : agent.Iinn,
-                    Pcn = string.IsNullOrEmpty(agent.Pcn) ? null : agent.Pcn,
-                    Pdt = agent.Pdt,
-                    Pid = string.IsNullOrEmpty(agent.Pid) ? null : agent.Pid,
-                    Pmt = agent.Pmt,
-                    Pv = agent.Pv,
-                    Trmn = string.IsNullOrEmpty(agent.Trmn) ? null : agent.Trmn,
-                    Trn = string.IsNullOrEmpty(agent.Trn) ? null : agent.Trn,
+                    Acn = string.IsNullOrEmpty(payment.Acn)? null: payment.Acn,
+                    Iinn = string.IsNullOrEmpty(payment.Iinn) ? null : payment.Iinn,
+                    Pcn = string.IsNullOrEmpty(payment.Pcn) ? null : payment.Pcn,
+                    Pdt = payment.Pdt,
+                    Pid = string.IsNullOrEmpty(payment.Pid) ? null : payment.Pid,
+                    Pmt = payment.Pmt,
+                    Pv = payment.Pv,
+                    Trmn = string.IsNullOrEmpty(payment.Trmn) ? null : payment.Trmn,
+                    Trn = string.IsNullOrEmpty(payment.Trn) ? null : payment.Trn,
                 });
             }
-            return lstAgent;
+            return payments;
         }
         public static InquiryModel ToDto(this TaxCollectData.Library.Dto.Content.InquiryResultModel model)
         {
@@ -130,25 +130,25 @@ namespace Welledex.FinancialTools.Core.Poco
         }
         public static List<GetSaleAndReturnInvoicesOutputRenderModel> ToDto(this List<SaleAndReturnInvoiceDtoModel> model)
         {
-            var lstAgent = new List<GetSaleAndReturnInvoicesOutputRenderModel>();
-            foreach (var agent in model)
+            var invoices = new List<GetSaleAndReturnInvoicesOutputRenderModel>();
+            foreach (var invoice in model)
             {
-                lstAgent.Add(new GetSaleAndReturnInvoicesOutputRenderModel
+                invoices.Add(new GetSaleAndReturnInvoicesOutputRenderModel
                 {
-                    InvoiceId   = agent.InvoiceId,
-                    InvoiceNo   = agent.InvoiceNo,
-                    InvoiceType = agent.InvoiceType == "5" || agent.InvoiceType == "9" || agent.InvoiceType == "7" ? "5" : "0",
-                    InvoiceTypeStr = agent.InvoiceType == "5" || agent.InvoiceType == "9" || agent.InvoiceType == "7" ? "فروش حسابداری" :"برگشت حسابداری",
-                    InvoiceAmount = agent.InvoiceAmount,
-                    CreatedOn     = ConvertStringDateToPersianDate(agent.CreatedOn),
-                    InvoiceDate   = ConvertStringDateToPersianDate(agent.InvoiceDate),
-                    Description = agent.Description,
-                    warehouse = agent.warehouse,
-                    customer = agent.customer,
-                    store_code = agent.store_code,
+                    InvoiceId   = invoice.InvoiceId,
+                    InvoiceNo   = invoice.InvoiceNo,
+                    InvoiceType = invoice.InvoiceType == "5" || invoice.InvoiceType == "9" || invoice.InvoiceType == "7" ? "5" : "0",
+                    InvoiceTypeStr = invoice.InvoiceType == "5" || invoice.InvoiceType == "9" || invoice.InvoiceType == "7" ? "فروش حسابداری" :"برگشت حسابداری",
+                    InvoiceAmount = invoice.InvoiceAmount,
+                    CreatedOn     = ConvertStringDateToPersianDate(invoice.CreatedOn),
+                    InvoiceDate   = ConvertStringDateToPersianDate(invoice.InvoiceDate),
+                    Description = invoice.Description,
+                    warehouse = invoice.warehouse,
+                    customer = invoice.customer,
+                    store_code = invoice.store_code,
                 });
             }
-            return lstAgent;
+            return invoices;
         }
         public static string ConvertStringDateToPersianDate(string date)
         {

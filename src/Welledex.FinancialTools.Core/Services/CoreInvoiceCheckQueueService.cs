@@ -25,109 +25,109 @@ namespace Welledex.FinancialTools.Core.Services
 
         public ErrorExceptionResult DeleteId(Guid id)
         {
-            var _Result_Delete = new ErrorExceptionResult<InvoiceCheckQueue>();
+            var result = new ErrorExceptionResult<InvoiceCheckQueue>();
             if (IsNullOrDefault(id))
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorMessage = "Id Is Null Or Ziro";
-                return _Result_Delete;
+                result.IsSuccess = false;
+                result.ErrorMessage = "Id Is Null Or Ziro";
+                return result;
             }
 
-            var taxCategory = CmsDbSet.AsNoTracking().Where(x => x.Id.Equals(id)).FirstOrDefault();
-            if (taxCategory == null || taxCategory.Id.Equals("") || taxCategory.Id.Equals(null) || taxCategory.Id.Equals(0) || taxCategory.Id.Equals(ObjectId.Empty))
+            var model = CmsDbSet.AsNoTracking().Where(x => x.Id.Equals(id)).FirstOrDefault();
+            if (model == null || model.Id.Equals("") || model.Id.Equals(null) || model.Id.Equals(0) || model.Id.Equals(ObjectId.Empty))
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorType = ResultErrorTypeEnum.NotFoundData;
-                _Result_Delete.ErrorMessage = "Not Find";
-                return _Result_Delete;
+                result.IsSuccess = false;
+                result.ErrorType = ResultErrorTypeEnum.NotFoundData;
+                result.ErrorMessage = "Not Find";
+                return result;
             }
 
             try
             {
-                CmsDbSet.Remove(taxCategory);
+                CmsDbSet.Remove(model);
 
             }
             catch (Exception ex)
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorMessage = ex.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
 
             try
             {
 
-                var _saveChangell = SaveChanges();
-                if (!_saveChangell.IsSuccess)
+                var saveResult = SaveChanges();
+                if (!saveResult.IsSuccess)
                 {
-                    _saveChangell.HelperErrorExceptionResultInfoCopyto(_Result_Delete);
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
                 }
 
 
             }
             catch (Exception ex)
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorMessage = ex.Message;
-                return _Result_Delete;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return _Result_Delete;
+            return result;
         }
 
         public ErrorExceptionResult DeleteInvoiceId(long invoiceId)
         {
-            var _Result_Delete = new ErrorExceptionResult<InvoiceCheckQueue>();
+            var result = new ErrorExceptionResult<InvoiceCheckQueue>();
             if (IsNullOrDefault(invoiceId))
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorMessage = "Id Is Null Or Ziro";
-                return _Result_Delete;
+                result.IsSuccess = false;
+                result.ErrorMessage = "Id Is Null Or Ziro";
+                return result;
             }
 
-            var taxCategory = CmsDbSet.AsNoTracking().Where(x => x.InvoiceId.Equals(invoiceId)).OrderByDescending(x => x.Id).FirstOrDefault();
-            if (taxCategory == null || taxCategory.Id.Equals("") || taxCategory.Id.Equals(null) || taxCategory.Id.Equals(0) || taxCategory.Id.Equals(ObjectId.Empty))
+            var model = CmsDbSet.AsNoTracking().Where(x => x.InvoiceId.Equals(invoiceId)).OrderByDescending(x => x.Id).FirstOrDefault();
+            if (model == null || model.Id.Equals("") || model.Id.Equals(null) || model.Id.Equals(0) || model.Id.Equals(ObjectId.Empty))
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorType = ResultErrorTypeEnum.NotFoundData;
-                _Result_Delete.ErrorMessage = "Not Find";
-                return _Result_Delete;
+                result.IsSuccess = false;
+                result.ErrorType = ResultErrorTypeEnum.NotFoundData;
+                result.ErrorMessage = "Not Find";
+                return result;
             }
 
             try
             {
-                CmsDbSet.Remove(taxCategory);
+                CmsDbSet.Remove(model);
 
             }
             catch (Exception ex)
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorMessage = ex.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
 
             try
             {
 
-                var _saveChangell = SaveChanges();
-                if (!_saveChangell.IsSuccess)
+                var saveResult = SaveChanges();
+                if (!saveResult.IsSuccess)
                 {
-                    _saveChangell.HelperErrorExceptionResultInfoCopyto(_Result_Delete);
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
                 }
 
 
             }
             catch (Exception ex)
             {
-                _Result_Delete.IsSuccess = false;
-                _Result_Delete.ErrorMessage = ex.Message;
-                return _Result_Delete;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return _Result_Delete;
+            return result;
         }
 
         public ErrorExceptionResult DeleteExpired()
         {
-            var _response = new ErrorExceptionResult<InvoiceCheckQueue>();
+            var result = new ErrorExceptionResult<InvoiceCheckQueue>();
 
 
             var Data = CmsDbSet.AsNoTracking().Where(x => x.CreateDateTime < DateTime.UtcNow.AddMinutes(-10));
@@ -139,29 +139,29 @@ namespace Welledex.FinancialTools.Core.Services
             }
             catch (Exception ex)
             {
-                _response.IsSuccess = false;
-                _response.ErrorMessage = ex.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
 
             try
             {
 
-                var _saveChangell = SaveChanges();
-                if (!_saveChangell.IsSuccess)
+                var saveResult = SaveChanges();
+                if (!saveResult.IsSuccess)
                 {
-                    _saveChangell.HelperErrorExceptionResultInfoCopyto(_response);
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
                 }
 
 
             }
             catch (Exception ex)
             {
-                _response.IsSuccess = false;
-                _response.ErrorMessage = ex.Message;
-                return _response;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return _response;
+            return result;
         }
 
         public ErrorExceptionResult<InvoiceCheckQueue> Add(InvoiceCheckQueue model)
@@ -187,10 +187,10 @@ namespace Welledex.FinancialTools.Core.Services
 
             try
             {
-                var _saveChangell = SaveChanges();
-                if (!_saveChangell.IsSuccess)
+                var saveResult = SaveChanges();
+                if (!saveResult.IsSuccess)
                 {
-                    _saveChangell.HelperErrorExceptionResultInfoCopyto(result);
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
                 }
                 else
                 {
@@ -232,10 +232,10 @@ namespace Welledex.FinancialTools.Core.Services
 
             try
             {
-                var _saveChangell = SaveChanges();
-                if (!_saveChangell.IsSuccess)
+                var saveResult = SaveChanges();
+                if (!saveResult.IsSuccess)
                 {
-                    _saveChangell.HelperErrorExceptionResultInfoCopyto(result);
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
                 }
                 else
                 {
@@ -261,15 +261,15 @@ namespace Welledex.FinancialTools.Core.Services
                 return result;
             }
 
-            var _CmsDbSet = CmsDbSet.AsQueryable();
+            var items = CmsDbSet.AsQueryable();
             if (includeFunction != null)
             {
-                _CmsDbSet = includeFunction.Compile().Invoke(_CmsDbSet);
+                items = includeFunction.Compile().Invoke(items);
             }
 
             try
             {
-                result.ListItems = _CmsDbSet.ToList();
+                result.ListItems = items.ToList();
             }
             catch (Exception ex)
             {
@@ -284,15 +284,15 @@ namespace Welledex.FinancialTools.Core.Services
         {
             var result = new ErrorExceptionResult();
 
-            IQueryable<InvoiceCheckQueue> CmsDbSetNoTracking = CmsDbSet.AsNoTracking();
+            IQueryable<InvoiceCheckQueue> items = CmsDbSet.AsNoTracking();
             if (includeFunction != null)
             {
-                CmsDbSetNoTracking = includeFunction.Compile().Invoke(CmsDbSetNoTracking);
+                items = includeFunction.Compile().Invoke(items);
             }
 
             try
             {
-                result.TotalRowCount = CmsDbSetNoTracking.Count();
+                result.TotalRowCount = items.Count();
             }
             catch (Exception ex)
             {

@@ -30,48 +30,48 @@ namespace Welledex.FinancialTools.Core.Services
         /// <returns></returns>
         public ErrorExceptionResult DeleteId(Guid id)
         {
-            var resultErro = new ErrorExceptionResult<InvoiceSendQueue>();
+            var result = new ErrorExceptionResult<InvoiceSendQueue>();
             if (IsNullOrDefault(id))
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = "Id Is Null Or Ziro";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = "Id Is Null Or Ziro";
+                return result;
             }
             InvoiceSendQueue model = CmsDbSet.AsNoTracking().Where(x => x.Id.Equals(id)).FirstOrDefault();
             if (model == null || model.Id.Equals("") || model.Id.Equals(null) || model.Id.Equals(0) || model.Id.Equals(ObjectId.Empty))
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorType = ResultErrorTypeEnum.NotFind;
-                resultErro.ErrorMessage = "Not Find";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorType = ResultErrorTypeEnum.NotFind;
+                result.ErrorMessage = "Not Find";
+                return result;
             }
             try
             {
                 CmsDbSet.Remove(model);
 
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
             try
             {
                 var saveResult = SaveChanges();
                 if (!saveResult.IsSuccess)
                 {
-                    saveResult.HelperErrorExceptionResultInfoCopyto(resultErro);
-                    return resultErro;
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
+                    return result;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e2.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return resultErro;
+            return result;
         }
         /// <summary>
         /// DeleteInvoiceId
@@ -80,55 +80,55 @@ namespace Welledex.FinancialTools.Core.Services
         /// <returns></returns>
         public ErrorExceptionResult DeleteInvoiceId(long invoiceId)
         {
-            var resultErro = new ErrorExceptionResult<InvoiceSendQueue>();
+            var result = new ErrorExceptionResult<InvoiceSendQueue>();
             if (IsNullOrDefault(invoiceId))
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = "Id Is Null Or Ziro";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = "Id Is Null Or Ziro";
+                return result;
             }
             InvoiceSendQueue model = CmsDbSet.AsNoTracking().Where(x => x.InvoiceId.Equals(invoiceId)).FirstOrDefault();
             if (model == null || model.Id.Equals("") || model.Id.Equals(null) || model.Id.Equals(0) || model.Id.Equals(ObjectId.Empty))
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorType = ResultErrorTypeEnum.NotFind;
-                resultErro.ErrorMessage = "Not Find";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorType = ResultErrorTypeEnum.NotFind;
+                result.ErrorMessage = "Not Find";
+                return result;
             }
             try
             {
                 CmsDbSet.Remove(model);
 
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
             try
             {
                 var saveResult = SaveChanges();
                 if (!saveResult.IsSuccess)
                 {
-                    saveResult.HelperErrorExceptionResultInfoCopyto(resultErro);
-                    return resultErro;
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
+                    return result;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e2.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return resultErro;
+            return result;
         }
         #endregion
         #region DeleteExpired
 
         public ErrorExceptionResult DeleteExpired()
         {
-            var resultErro = new ErrorExceptionResult<InvoiceCheckQueue>();
+            var result = new ErrorExceptionResult<InvoiceCheckQueue>();
 
             var modelToRemove = CmsDbSet.AsNoTracking().Where(x => x.CreateDateTime < DateTime.UtcNow.AddMinutes(-30));
 
@@ -137,28 +137,28 @@ namespace Welledex.FinancialTools.Core.Services
                 CmsDbSet.RemoveRange(modelToRemove);
 
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
             try
             {
                 var saveResult = SaveChanges();
                 if (!saveResult.IsSuccess)
                 {
-                    saveResult.HelperErrorExceptionResultInfoCopyto(resultErro);
-                    return resultErro;
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
+                    return result;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e2.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return resultErro;
+            return result;
         }
         #endregion
 
@@ -171,45 +171,45 @@ namespace Welledex.FinancialTools.Core.Services
         /// <returns></returns>
         public ErrorExceptionResult<InvoiceSendQueue> Add(InvoiceSendQueue model)
         {
-            var resultErro = new ErrorExceptionResult<InvoiceSendQueue>();
+            var result = new ErrorExceptionResult<InvoiceSendQueue>();
             if (model == null)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = "model Is Null";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = "model Is Null";
+                return result;
             }
             try
             {
                 CmsDbSet.Add(model);
 
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
             try
             {
                 var saveResult = SaveChanges();
                 if (!saveResult.IsSuccess)
                 {
-                    saveResult.HelperErrorExceptionResultInfoCopyto(resultErro);
-                    return resultErro;
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
+                    return result;
                 }
                 else
                 {
-                    resultErro.Item = model;
+                    result.Item = model;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e2.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return resultErro;
+            return result;
         }
         #endregion
         #region AddRange
@@ -221,12 +221,12 @@ namespace Welledex.FinancialTools.Core.Services
         /// <returns></returns>
         public ErrorExceptionResult<InvoiceSendQueue> Add(List<InvoiceSendQueue> model, Guid KeyLock)
         {
-            var resultErro = new ErrorExceptionResult<InvoiceSendQueue>();
+            var result = new ErrorExceptionResult<InvoiceSendQueue>();
             if (model == null)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = "model Is Null";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = "model Is Null";
+                return result;
             }
             try
             {
@@ -234,33 +234,33 @@ namespace Welledex.FinancialTools.Core.Services
 
                 CmsDbSet.AddRange(model);
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
             try
             {
                 var saveResult = SaveChanges();
                 if (!saveResult.IsSuccess)
                 {
-                    saveResult.HelperErrorExceptionResultInfoCopyto(resultErro);
-                    return resultErro;
+                    saveResult.HelperErrorExceptionResultInfoCopyto(result);
+                    return result;
                 }
                 else
                 {
-                    resultErro.ListItems = CmsDbSet.Where(x => x.KeyLock == KeyLock).ToList();
+                    result.ListItems = CmsDbSet.Where(x => x.KeyLock == KeyLock).ToList();
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e2.Message;
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
+                return result;
             }
 
-            return resultErro;
+            return result;
         }
         #endregion
         #endregion
@@ -273,12 +273,12 @@ namespace Welledex.FinancialTools.Core.Services
         /// <returns></returns>
         public ErrorExceptionResult<InvoiceSendQueue> GetAll(Expression<Func<IQueryable<InvoiceSendQueue>, IQueryable<InvoiceSendQueue>>> includeFunction)
         {
-            var resultErro = new ErrorExceptionResult<InvoiceSendQueue>();
+            var result = new ErrorExceptionResult<InvoiceSendQueue>();
             if (includeFunction == null)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = "includeFunction Is Null";
-                return resultErro;
+                result.IsSuccess = false;
+                result.ErrorMessage = "includeFunction Is Null";
+                return result;
             }
             IQueryable<InvoiceSendQueue> items = CmsDbSet.AsQueryable();
             if (includeFunction != null)
@@ -288,14 +288,14 @@ namespace Welledex.FinancialTools.Core.Services
 
             try
             {
-                resultErro.ListItems = items.ToList();
+                result.ListItems = items.ToList();
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
-            return resultErro;
+            return result;
         }
         #endregion
         #region GetCount
@@ -305,7 +305,7 @@ namespace Welledex.FinancialTools.Core.Services
         /// <returns></returns>
         public ErrorExceptionResult GetCount(Expression<Func<IQueryable<InvoiceSendQueue>, IQueryable<InvoiceSendQueue>>> includeFunction)
         {
-            var resultErro = new ErrorExceptionResult();
+            var result = new ErrorExceptionResult();
             IQueryable<InvoiceSendQueue> items = CmsDbSet.AsNoTracking();
             if (includeFunction != null)
             {
@@ -314,14 +314,14 @@ namespace Welledex.FinancialTools.Core.Services
 
             try
             {
-                resultErro.TotalRowCount = items.Count();
+                result.TotalRowCount = items.Count();
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                resultErro.IsSuccess = false;
-                resultErro.ErrorMessage = e1.Message;
+                result.IsSuccess = false;
+                result.ErrorMessage = ex.Message;
             }
-            return resultErro;
+            return result;
         }
         #endregion
 

@@ -175,10 +175,10 @@ internal class CoreTaxApiService : BaseServices.ServiceBase<InvoiceDtoModel>, IC
         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12
                                                | SecurityProtocolType.Tls13;
 
-        HttpResponse<AsyncResponseModel> resultInquiryByReferenceId = TaxApiService.Instance.TaxApis
+        HttpResponse<AsyncResponseModel> resultSendInvoices = TaxApiService.Instance.TaxApis
             .SendInvoices(new List<InvoiceDto>() { invoiceDto }, null);
         response.IsSuccess = true;
-        response.Item.Response = resultInquiryByReferenceId;
+        response.Item.Response = resultSendInvoices;
 
         return response;
     }
