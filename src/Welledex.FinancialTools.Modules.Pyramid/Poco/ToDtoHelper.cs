@@ -15,7 +15,7 @@ public static class ToDtoHelper
             {
                 InvoiceId = item.InvoiceId,
                 InvoiceNo = item.InvoiceNo,
-                Status = (int)item.Status,
+                Status = item.Status,
                 StatusStr = item.Status == 0 ? "ارسال نشده" :
                     item.Status == 1 ? "با موفقیت ارسال و تایید شده" :
                     item.Status == 2 ? "خطا در ارسال" :
@@ -27,7 +27,7 @@ public static class ToDtoHelper
                     item.Status == 8 ? "تایم اوت در تایید صورتحساب" :
                     item.Status == 20 ? "مشکل در واکشی از پیرامید" : 
                     item.Status == 21 ? "خطای فنی" : "",
-                Type = (int)item.Type,
+                Type = item.Type,
                 TypeStr = item.Type == 5 ? "فروش" :
                     item.Type == 6 ? "برگشت از فروش" :
                     item.Type == 9 ? "عمده فروشی" :

@@ -40,8 +40,8 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
             }
             foreach (var item in invoiceList.ListItems)
             {
-                var invoice = new CheckInvoiceRenderProcess();
-                var res = invoice.Run(new CheckInvoiceInputRenderModel() { InvoiceId = item.InvoiceId.ToString() });
+                var checkInvoiceRenderProcess = new CheckInvoiceRenderProcess();
+                var res = checkInvoiceRenderProcess.Run(new CheckInvoiceInputRenderModel() { InvoiceId = item.InvoiceId.ToString() });
                 if (!res.IsSuccess)
                     res.HelperErrorExceptionResultInfoCopyto(result);
                 result.ListItems.Add(res.Item);

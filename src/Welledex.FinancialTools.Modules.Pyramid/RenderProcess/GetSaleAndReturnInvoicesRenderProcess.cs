@@ -19,10 +19,10 @@ public class
     {
         var result = new ErrorExceptionResult<List<GetSaleAndReturnInvoicesOutputRenderModel>>();
         using ISTITransactionService
-            sTITransactionService =
+            stiTransactionService =
                 PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>();
 
-        var resultInvoce=sTITransactionService.GetSaleAndReturnInvoices(model.FromDate,model.ToDate,model.Type);
+        var resultInvoce=stiTransactionService.GetSaleAndReturnInvoices(model.FromDate,model.ToDate,model.Type);
         if (!resultInvoce.IsSuccess)
         {
             

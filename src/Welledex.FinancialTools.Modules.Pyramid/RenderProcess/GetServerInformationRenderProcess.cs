@@ -20,8 +20,8 @@ public class GetServerInformationRenderProcess : RenderProcessBase<GetServerInfo
         var result = new ErrorExceptionResult<GetServerInformationOutputRenderModel>();
         try
         {
-            using ICoreTaxApiService? serverInformation = CoreIocConfig.IocConfig.GetInstance<ICoreTaxApiService>();
-            var resultServerOutput = serverInformation.GetServerInformation(model.TaxApiUrl!, model.TaxMemoryId!,
+            using ICoreTaxApiService? coreTaxApiService = CoreIocConfig.IocConfig.GetInstance<ICoreTaxApiService>();
+            var resultServerOutput = coreTaxApiService.GetServerInformation(model.TaxApiUrl!, model.TaxMemoryId!,
                 model.TaxPrivateKey!);
             if (resultServerOutput.IsSuccess==false)
             {

@@ -60,8 +60,6 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 return resultObj;
             }
 
-            var errors = ClientJsonHelper.JsonHelperSerializeObject(resultObj.errors);
-
             #region سربرگ و بدنه فاکتور
 
             resultObj.Item.Header = operationInvoiceHeaderResult.Item.Header.ToDto();

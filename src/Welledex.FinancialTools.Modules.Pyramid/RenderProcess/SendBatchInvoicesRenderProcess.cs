@@ -36,16 +36,16 @@ public  class SendBatchInvoicesRenderProcess : RenderProcessBase<SendBatchInvoic
                 return res;
             }
         }
-        foreach (var sTiTransaction in stiTransactionsResult.ListItems)
+        foreach (var stiTransaction in stiTransactionsResult.ListItems)
         {
-            var sendBatchInvoice = new SendInvoiceRenderProcess().Run(new SendInvoiceInputRenderModel()
+            var sendInvoiceResult = new SendInvoiceRenderProcess().Run(new SendInvoiceInputRenderModel()
             {
-                InvoiceId= sTiTransaction.InvoiceId.ToString(),
-                Type=sTiTransaction.Type.ToString()
+                InvoiceId= stiTransaction.InvoiceId.ToString(),
+                Type=stiTransaction.Type.ToString()
             });
-            if (!sendBatchInvoice.IsSuccess)
-                sendBatchInvoice.HelperErrorExceptionResultInfoCopyto(res);
-            res.ListItems.Add(sendBatchInvoice.Item);
+            if (!sendInvoiceResult.IsSuccess)
+                sendInvoiceResult.HelperErrorExceptionResultInfoCopyto(res);
+            res.ListItems.Add(sendInvoiceResult.Item);
         }
 
 

@@ -28,22 +28,22 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
             return res;
         }
 
-        var sTiTransactionResult = new ErrorExceptionResult<STITransaction>();
+        var stiTransactionResult = new ErrorExceptionResult<STITransaction>();
         var invoiceDtoModelResult = new ErrorExceptionResult<InvoiceDtoModel>();
-        var transactionInvoice = new InvoiceSendHistory();
+        var resHistory = new InvoiceSendHistory();
         using (var stiTransactionService = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
         {
             if (!long.TryParse(model.InvoiceId, out var id))
             {
-                sTiTransactionResult.IsSuccess = false;
-                sTiTransactionResult.errorAdd("SendInvalidationInvoicesRenderProcess",ResultErrorTypeEnum.InvoiceIdIsWrong);
-                sTiTransactionResult.HelperErrorExceptionResultInfoCopyto(res);
+                stiTransactionResult.IsSuccess = false;
+                stiTransactionResult.errorAdd("SendInvalidationInvoicesRenderProcess",ResultErrorTypeEnum.InvoiceIdIsWrong);
+                stiTransactionResult.HelperErrorExceptionResultInfoCopyto(res);
                 return res;
             }
-            sTiTransactionResult = stiTransactionService.GetOneByInvoiceId(id);
-            if (!sTiTransactionResult.IsSuccess)
+            stiTransactionResult = stiTransactionService.GetOneByInvoiceId(id);
+            if (!stiTransactionResult.IsSuccess)
             {
-                sTiTransactionResult.HelperErrorExceptionResultInfoCopyto(res);
+                stiTransactionResult.HelperErrorExceptionResultInfoCopyto(res);
                 PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogWarn("InvoiceId: "+model.InvoiceId+" "+res.ErrorMessage);
                 return res;
             }
@@ -53,12 +53,12 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
                 //در صورتی که خطا نال بودن مقدار آیتم شماره شبا باشد
                 if (invoiceDtoModelResult.ErrorType == ResultErrorTypeEnum.ShabaNumberIsWrong|| invoiceDtoModelResult.ErrorType == ResultErrorTypeEnum.TransactionIdIsWrong)
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.ErrorInSendInvalidationInvoices;
-                    sTiTransactionResult.Item.JsonResult = invoiceDtoModelResult.ErrorMessage;
-                    var x = stiTransactionService.Edit(sTiTransactionResult.Item);
-                    if (!x.IsSuccess)
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.ErrorInSendInvalidationInvoices;
+                    stiTransactionResult.Item.JsonResult = invoiceDtoModelResult.ErrorMessage;
+                    var editResult = stiTransactionService.Edit(stiTransactionResult.Item);
+                    if (!editResult.IsSuccess)
                     {
-                        x.HelperErrorExceptionResultInfoCopyto(res);
+                        editResult.HelperErrorExceptionResultInfoCopyto(res);
                         PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogWarn("InvoiceId: "+model.InvoiceId+" "+res.ErrorMessage);
                         return res;
                     }
@@ -82,40 +82,40 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
 
         using (var taxApiService = CoreIocConfig.IocConfig.GetInstance<ICoreTaxApiService>())
         {
-            var fp = PyramidIocConfig.IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram;
+            var financialProgram = PyramidIocConfig.IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram;
 
             try
             {
-                taxApiService.Init(fp.TaxApiUrl, fp.TaxMemoryId, fp.TaxPrivateKey);
+                taxApiService.Init(financialProgram.TaxApiUrl, financialProgram.TaxMemoryId, financialProgram.TaxPrivateKey);
             }
             catch (Exception ex)
             {
                 PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogInfo("InvoiceId: "+model.InvoiceId+" خطا در ایجاد و یا تایید توکن");
-                sTiTransactionResult.Item.JsonResult = $"خطا در ایجاد و یا تایید توکن :{ex.Message}";
-                sTiTransactionResult.Item.ResultDate = DateTime.UtcNow;
-                if (sTiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
+                stiTransactionResult.Item.JsonResult = $"خطا در ایجاد و یا تایید توکن :{ex.Message}";
+                stiTransactionResult.Item.ResultDate = DateTime.UtcNow;
+                if (stiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
                 }
                 else
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.Error;
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.Error;
                 }
 
                 using (var stiTransactionService = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
                 {
-                    var x = stiTransactionService.Edit(sTiTransactionResult.Item);
+                    var editResult = stiTransactionService.Edit(stiTransactionResult.Item);
                     ex.ErrorToolsHelperSaveLogErrorManually(GetType());
-                    if (!x.IsSuccess)
+                    if (!editResult.IsSuccess)
                     {
-                        x.HelperErrorExceptionResultInfoCopyto(res);
+                        editResult.HelperErrorExceptionResultInfoCopyto(res);
                         PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogWarn("InvoiceId: "+model.InvoiceId+" "+res.ErrorMessage);
                         return res;
                     }
                 }
 
                 res.IsSuccess = false;
-                res.ErrorMessage = sTiTransactionResult.Item.JsonResult;
+                res.ErrorMessage = stiTransactionResult.Item.JsonResult;
                 PyramidIocConfig.IocConfig.GetCmsConfiguration.AppMemory.ActionTaxApiConnectionOrderCheck = true;
                 return res;
             
@@ -128,26 +128,26 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
 
 
             var taxIdResult = taxApiService.GenerateTaxId(DateTimeHelper.UnixTimestampToDateTime(invoiceDtoModelResult.Item.Header.Indatim),
-                fp.TaxMemoryId,inno);
+                financialProgram.TaxMemoryId,inno);
             if (!taxIdResult.IsSuccess)
             {
                 taxIdResult.HelperErrorExceptionResultInfoCopyto(res);
                 using (var stiTransactionService = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
                 {
-                    sTiTransactionResult.Item.JsonResult = $"خطا در ایجاد و یا تایید Tax id :{taxIdResult.ErrorMessage}";
-                    sTiTransactionResult.Item.ResultDate = DateTime.UtcNow;
-                    if (sTiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
+                    stiTransactionResult.Item.JsonResult = $"خطا در ایجاد و یا تایید Tax id :{taxIdResult.ErrorMessage}";
+                    stiTransactionResult.Item.ResultDate = DateTime.UtcNow;
+                    if (stiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
                     {
-                        sTiTransactionResult.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
+                        stiTransactionResult.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
                     }
                     else
                     {
-                        sTiTransactionResult.Item.Status = (byte)SendStiEnum.Error;
+                        stiTransactionResult.Item.Status = (byte)SendStiEnum.Error;
                     }
-                    var x = stiTransactionService.Edit(sTiTransactionResult.Item);
-                    if (!x.IsSuccess)
+                    var editResult = stiTransactionService.Edit(stiTransactionResult.Item);
+                    if (!editResult.IsSuccess)
                     {
-                        x.HelperErrorExceptionResultInfoCopyto(res);
+                        editResult.HelperErrorExceptionResultInfoCopyto(res);
                         PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogWarn("InvoiceId: "+model.InvoiceId+" "+res.ErrorMessage);
                         return res;
                     }
@@ -157,61 +157,61 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
             }
             invoiceDtoModelResult.Item.Header.Taxid = taxIdResult.Item.TaxId;
 
-            var sendTaxApiServiceStatus = taxApiService.Send(invoiceDtoModelResult.Item);
-            if (sendTaxApiServiceStatus.IsSuccess)
+            var resSend = taxApiService.Send(invoiceDtoModelResult.Item);
+            if (resSend.IsSuccess)
             {
-                if (sTiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
+                if (stiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.BatchInvoiceSendSuccessful;
-                    sTiTransactionResult.Item.ResultMessage = "ارسال مجدد موفقیت آمیز";
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.BatchInvoiceSendSuccessful;
+                    stiTransactionResult.Item.ResultMessage = "ارسال مجدد موفقیت آمیز";
                 }
                 else
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.BatchInvoiceSendSuccessful;
-                    sTiTransactionResult.Item.ResultMessage = "ارسال موفقیت آمیز";
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.BatchInvoiceSendSuccessful;
+                    stiTransactionResult.Item.ResultMessage = "ارسال موفقیت آمیز";
                 }
             }
             else
             {
-                sendTaxApiServiceStatus.HelperErrorExceptionResultInfoCopyto(res);
-                if (sTiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
+                resSend.HelperErrorExceptionResultInfoCopyto(res);
+                if (stiTransactionResult.Item.Status == (byte)SendStiEnum.ResendInvoice)
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
-                    sTiTransactionResult.Item.ResultMessage = "بروز خطا در ارسال مجدد";
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
+                    stiTransactionResult.Item.ResultMessage = "بروز خطا در ارسال مجدد";
                 }
                 else
                 {
-                    sTiTransactionResult.Item.Status = (byte)SendStiEnum.Error;
-                    sTiTransactionResult.Item.ResultMessage = "بروز خطا در ارسال ";
+                    stiTransactionResult.Item.Status = (byte)SendStiEnum.Error;
+                    stiTransactionResult.Item.ResultMessage = "بروز خطا در ارسال ";
                 }
             }
 
-            if (sendTaxApiServiceStatus.Item.Response?.Body?.Result != null && sendTaxApiServiceStatus.Item.Response.Body.Result.Any())
+            if (resSend.Item.Response?.Body?.Result != null && resSend.Item.Response.Body.Result.Any())
             {
-                CoreIocConfig.IocConfig.InstancePerformanceLog.SaveLogInfo($"success send invoice, response{sendTaxApiServiceStatus.Item.Response.Body.Result?.ToString()}");
-                var resultJson = sendTaxApiServiceStatus.Item.Response.Body.Result.First();
-                transactionInvoice.Uid = resultJson.Uid;
-                transactionInvoice.ReferenceNumber = resultJson.ReferenceNumber;
-                transactionInvoice.Status = sTiTransactionResult.Item.Status;
-                sTiTransactionResult.Item.JsonResult = ClientJsonHelper.JsonHelperSerializeObject(resultJson);
-                sTiTransactionResult.Item.ResultDate = DateTime.UtcNow;
-                sTiTransactionResult.Item.ResultId = resultJson.Uid;
-                sTiTransactionResult.Item.ResultInvoiceNo = resultJson.ReferenceNumber;
+                CoreIocConfig.IocConfig.InstancePerformanceLog.SaveLogInfo($"success send invoice, response{resSend.Item.Response.Body.Result?.ToString()}");
+                var result = resSend.Item.Response.Body.Result.First();
+                resHistory.Uid = result.Uid;
+                resHistory.ReferenceNumber = result.ReferenceNumber;
+                resHistory.Status = stiTransactionResult.Item.Status;
+                stiTransactionResult.Item.JsonResult = ClientJsonHelper.JsonHelperSerializeObject(result);
+                stiTransactionResult.Item.ResultDate = DateTime.UtcNow;
+                stiTransactionResult.Item.ResultId = result.Uid;
+                stiTransactionResult.Item.ResultInvoiceNo = result.ReferenceNumber;
             }
             else
             {
-                transactionInvoice.Status = sTiTransactionResult.Item.Status;
-                transactionInvoice.ErrorsJson = sendTaxApiServiceStatus.Item.Response?.Body == null ? null : ClientJsonHelper.JsonHelperSerializeObject( sendTaxApiServiceStatus.Item.Response.Body.Errors);
-                sTiTransactionResult.Item.JsonResult = transactionInvoice.ErrorsJson;
-                sTiTransactionResult.Item.ResultDate = DateTime.UtcNow;
+                resHistory.Status = stiTransactionResult.Item.Status;
+                resHistory.ErrorsJson = resSend.Item.Response?.Body == null ? null : ClientJsonHelper.JsonHelperSerializeObject( resSend.Item.Response.Body.Errors);
+                stiTransactionResult.Item.JsonResult = resHistory.ErrorsJson;
+                stiTransactionResult.Item.ResultDate = DateTime.UtcNow;
             }
 
             using (var stiTransactionService = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
             {
-                var x = stiTransactionService.Edit(sTiTransactionResult.Item);
-                if (!x.IsSuccess)
+                var editResult = stiTransactionService.Edit(stiTransactionResult.Item);
+                if (!editResult.IsSuccess)
                 {
-                    x.HelperErrorExceptionResultInfoCopyto(res);
+                    editResult.HelperErrorExceptionResultInfoCopyto(res);
                     PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogWarn("InvoiceId: "+model.InvoiceId+" "+res.ErrorMessage);
                     return res;
                 }
@@ -225,16 +225,16 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
         using (var coreInvoiceSendHistoryService =
                PyramidIocConfig.IocConfig.GetInstance<ICoreInvoiceSendHistoryService>())
         {
-            transactionInvoice.InvoiceStiId = sTiTransactionResult.Item.Id.ToString();
-            transactionInvoice.InvoiceId = sTiTransactionResult.Item.InvoiceId;
-            transactionInvoice.InvoiceSerialNumber = invoiceDtoModelResult.Item.Header.Inno;
-            transactionInvoice.Type = (int)sTiTransactionResult.Item.Type;
-            transactionInvoice.ResultJson = sTiTransactionResult.Item.JsonResult;
-            transactionInvoice.TaxId = invoiceDtoModelResult.Item.Header.Taxid;
-            transactionInvoice.IrTaxId = invoiceDtoModelResult.Item.Header.Irtaxid;
-            transactionInvoice.InvoiceJson = ClientJsonHelper.JsonHelperSerializeObject(invoiceDtoModelResult.Item);
+            resHistory.InvoiceStiId = stiTransactionResult.Item.Id.ToString();
+            resHistory.InvoiceId = stiTransactionResult.Item.InvoiceId;
+            resHistory.InvoiceSerialNumber = invoiceDtoModelResult.Item.Header.Inno;
+            resHistory.Type = stiTransactionResult.Item.Type;
+            resHistory.ResultJson = stiTransactionResult.Item.JsonResult;
+            resHistory.TaxId = invoiceDtoModelResult.Item.Header.Taxid;
+            resHistory.IrTaxId = invoiceDtoModelResult.Item.Header.Irtaxid;
+            resHistory.InvoiceJson = ClientJsonHelper.JsonHelperSerializeObject(invoiceDtoModelResult.Item);
 
-            var addResult = coreInvoiceSendHistoryService.Add(transactionInvoice);
+            var addResult = coreInvoiceSendHistoryService.Add(resHistory);
             if (!addResult.IsSuccess)
             {
                 addResult.HelperErrorExceptionResultInfoCopyto(res);
@@ -246,13 +246,13 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
 
         using (var stiTransactionService = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
         {
-            sTiTransactionResult.Item.TaxId  = invoiceDtoModelResult.Item.Header.Taxid;
-            sTiTransactionResult.Item.Status = transactionInvoice.Status;
-            sTiTransactionResult.Item.ResultMessage = string.IsNullOrEmpty(transactionInvoice.ErrorsJson) ? "ارسال موفقیت آمیز" : transactionInvoice.ErrorsJson;
-            var x = stiTransactionService.Edit(sTiTransactionResult.Item);
-            if (!x.IsSuccess)
+            stiTransactionResult.Item.TaxId  = invoiceDtoModelResult.Item.Header.Taxid;
+            stiTransactionResult.Item.Status = resHistory.Status;
+            stiTransactionResult.Item.ResultMessage = string.IsNullOrEmpty(resHistory.ErrorsJson) ? "ارسال موفقیت آمیز" : resHistory.ErrorsJson;
+            var editResult = stiTransactionService.Edit(stiTransactionResult.Item);
+            if (!editResult.IsSuccess)
             {
-                x.HelperErrorExceptionResultInfoCopyto(res);
+                editResult.HelperErrorExceptionResultInfoCopyto(res);
                 PyramidIocConfig.IocConfig.InstancePerformanceLog.SaveLogWarn("InvoiceId: "+model.InvoiceId+" "+res.ErrorMessage);
             }
         }

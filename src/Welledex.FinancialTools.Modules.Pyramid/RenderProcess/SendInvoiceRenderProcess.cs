@@ -59,7 +59,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                     return res;
                 }
 
-                if (resStiTransaction.Item.Status == (byte)0)
+                if (resStiTransaction.Item.Status == (byte)InvoiceStatusEnum.NoReference)
                 {
                     if (!string.IsNullOrEmpty(resStiTransaction.Item.ResultInvoiceNo)
                         || !string.IsNullOrEmpty(resStiTransaction.Item.ResultId))
@@ -71,7 +71,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                         return res;
                     }
                 }
-                else if (resStiTransaction.Item.Status == (byte)6)
+                else if (resStiTransaction.Item.Status == (byte)SendStiEnum.ResendInvoice)
                 {
                     res.IsSuccess = true;
                     //ارسال مجدد
@@ -90,7 +90,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 {
                     if (invoiceRes.ErrorType is ResultErrorTypeEnum.NotApproved or ResultErrorTypeEnum.ServiceNumberIsNull)
                     {
-                        resStiTransaction.Item.Status = (byte)20;
+                        resStiTransaction.Item.Status = (byte)SendStiEnum.ErrorInSendInvalidationInvoices;
                         resStiTransaction.Item.JsonResult = invoiceRes.ErrorMessage;
                         var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
                         if (!editResStiTransaction.IsSuccess)
@@ -135,18 +135,18 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                         SaveLogInfo($"InvoiceId: {model.InvoiceId} خطا در ایجاد و یا تایید توکن");
                     resStiTransaction.Item.JsonResult = $"خطا در ایجاد و یا تایید توکن :{e.Message}";
                     resStiTransaction.Item.ResultDate = DateTime.UtcNow;
-                    if (resStiTransaction.Item.Status == (byte)6)
-                        resStiTransaction.Item.Status = (byte)7;
+                    if (resStiTransaction.Item.Status == (byte)SendStiEnum.ResendInvoice)
+                        resStiTransaction.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
                     else
-                        resStiTransaction.Item.Status = (byte)3;
+                        resStiTransaction.Item.Status = 3;
 
                     using (var serviceSTITransaction = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
                     {
-                        var resStiTransaction2 = serviceSTITransaction.Edit(resStiTransaction.Item);
+                        var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
                         PerformanceLogToolsHelper.ErrorToolsHelperSaveLogErrorManually(e, GetType(), "");
-                        if (!resStiTransaction2.IsSuccess)
+                        if (!editResStiTransaction.IsSuccess)
                         {
-                            resStiTransaction2.HelperErrorExceptionResultInfoCopyto(res);
+                            editResStiTransaction.HelperErrorExceptionResultInfoCopyto(res);
                             PyramidIocConfig.IocConfig.InstancePerformanceLog.
                                 SaveLogWarn($"InvoiceId: {model.InvoiceId} {res.ErrorMessage}");
                             return res;
@@ -160,8 +160,8 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 }
                 
 
-                var randomTaxId = new Random().NextInt64(0, (long)Math.Pow(16, 10) - 1);
-                invoiceRes.Item.Header.Inno = randomTaxId.ToString("X").PadLeft(10, '0');
+                var serialNumber = new Random().NextInt64(0, (long)Math.Pow(16, 10) - 1);
+                invoiceRes.Item.Header.Inno = serialNumber.ToString("X").PadLeft(10, '0');
                 string inno = invoiceRes.Item.Header.Inno;
 
                 if (!Regex.IsMatch(inno, "^[A-F0-9]{10}$"))
@@ -170,7 +170,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 }
                 var resTaxId = coreTaxApiService.GenerateTaxId(
                     DateTimeHelper.UnixTimestampToDateTime(invoiceRes.Item.Header.Indatim), financialProgram.TaxMemoryId,
-                    randomTaxId);
+                    serialNumber);
                 if (!resTaxId.IsSuccess)
                 {
                     resTaxId.HelperErrorExceptionResultInfoCopyto(res);
@@ -178,14 +178,14 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                     {
                         resStiTransaction.Item.JsonResult = $"خطا در ایجاد و یا تایید Tax id :{resTaxId.ErrorMessage}";
                         resStiTransaction.Item.ResultDate = DateTime.UtcNow;
-                        if (resStiTransaction.Item.Status == (byte)6)
-                            resStiTransaction.Item.Status = (byte)7;
+                        if (resStiTransaction.Item.Status == (byte)SendStiEnum.ResendInvoice)
+                            resStiTransaction.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
                         else
-                            resStiTransaction.Item.Status = (byte)3;
-                        var resStiTransaction2 = serviceSTITransaction.Edit(resStiTransaction.Item);
-                        if (!resStiTransaction2.IsSuccess)
+                            resStiTransaction.Item.Status = 3;
+                        var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
+                        if (!editResStiTransaction.IsSuccess)
                         {
-                            resStiTransaction2.HelperErrorExceptionResultInfoCopyto(res);
+                            editResStiTransaction.HelperErrorExceptionResultInfoCopyto(res);
                             PyramidIocConfig.IocConfig.InstancePerformanceLog.
                                 SaveLogWarn($"InvoiceId: {model.InvoiceId} {res.ErrorMessage}");
                             return res;
@@ -199,28 +199,28 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 var resSend = coreTaxApiService.Send(invoiceRes.Item);
                 if (resSend.IsSuccess)
                 {
-                    if (resStiTransaction.Item.Status == (byte)6)
+                    if (resStiTransaction.Item.Status == (byte)SendStiEnum.ResendInvoice)
                     {
-                        resStiTransaction.Item.Status = (byte)4;
+                        resStiTransaction.Item.Status = (byte)SendStiEnum.BatchInvoiceSendSuccessful;
                         resStiTransaction.Item.ResultMessage = "ارسال مجدد موفقیت آمیز";
                     }
                     else
                     {
-                        resStiTransaction.Item.Status = (byte)4;
+                        resStiTransaction.Item.Status = (byte)SendStiEnum.BatchInvoiceSendSuccessful;
                         resStiTransaction.Item.ResultMessage = "ارسال موفقیت آمیز";
                     }
                 }
                 else
                 {
                     resSend.HelperErrorExceptionResultInfoCopyto(res);
-                    if (resStiTransaction.Item.Status == (byte)6)
+                    if (resStiTransaction.Item.Status == (byte)SendStiEnum.ResendInvoice)
                     {
-                        resStiTransaction.Item.Status = (byte)7;
+                        resStiTransaction.Item.Status = (byte)SendStiEnum.ResendInvoiceError;
                         resStiTransaction.Item.ResultMessage = "بروز خطا در ارسال مجدد";
                     }
                     else
                     {
-                        resStiTransaction.Item.Status = (byte)3;
+                        resStiTransaction.Item.Status = 3;
                         resStiTransaction.Item.ResultMessage = "بروز خطا در ارسال ";
                     }
                 }
@@ -250,10 +250,10 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
 
                 using (var serviceSTITransaction = PyramidIocConfig.IocConfig.GetInstance<ISTITransactionService>())
                 {
-                    var resStiTransaction2 = serviceSTITransaction.Edit(resStiTransaction.Item);
-                    if (!resStiTransaction2.IsSuccess)
+                    var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
+                    if (!editResStiTransaction.IsSuccess)
                     {
-                        resStiTransaction2.HelperErrorExceptionResultInfoCopyto(res);
+                        editResStiTransaction.HelperErrorExceptionResultInfoCopyto(res);
                         PyramidIocConfig.IocConfig.InstancePerformanceLog.
                             SaveLogWarn($"InvoiceId: {model.InvoiceId} {res.ErrorMessage}");
                         return res;
@@ -267,7 +267,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 resHistory.InvoiceStiId = resStiTransaction.Item.Id.ToString();
                 resHistory.InvoiceId = resStiTransaction.Item.InvoiceId;
                 resHistory.InvoiceSerialNumber = invoiceRes.Item.Header.Inno;
-                resHistory.Type = (int)resStiTransaction.Item.Type;
+                resHistory.Type = resStiTransaction.Item.Type;
                 resHistory.ResultJson = resStiTransaction.Item.JsonResult;
                 resHistory.TaxId = invoiceRes.Item.Header.Taxid;
                 resHistory.IrTaxId = invoiceRes.Item.Header.Irtaxid;
@@ -289,10 +289,10 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 resStiTransaction.Item.ResultMessage = string.IsNullOrEmpty(resHistory.ErrorsJson)?
                     "ارسال موفقیت آمیز": resHistory.ErrorsJson;
                 
-                var resStiTransaction2 = serviceSTITransaction.Edit(resStiTransaction.Item);
-                if (!resStiTransaction2.IsSuccess)
+                var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
+                if (!editResStiTransaction.IsSuccess)
                 {
-                    resStiTransaction2.HelperErrorExceptionResultInfoCopyto(res);
+                    editResStiTransaction.HelperErrorExceptionResultInfoCopyto(res);
                     PyramidIocConfig.IocConfig.InstancePerformanceLog.
                         SaveLogWarn($"InvoiceId: {model.InvoiceId} {res.ErrorMessage}");
                     return res;

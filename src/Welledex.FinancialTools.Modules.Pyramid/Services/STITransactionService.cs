@@ -26,15 +26,15 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 		{
 			var result = new ErrorExceptionResult();
 
-			var _li = CmsDbSet.AsNoTracking();
+			var query = CmsDbSet.AsNoTracking();
 
 			if (includeFunction != null)
 			{
-				_li = includeFunction.Compile().Invoke(_li);
+				query = includeFunction.Compile().Invoke(query);
 			}
 			try
 			{
-				result.TotalRowCount = _li.Count();
+				result.TotalRowCount = query.Count();
 			}
 			catch (Exception ex)
 			{
@@ -49,10 +49,10 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 		{
 			var result = new ErrorExceptionResult<List<STITransaction>>();
 
-			var _li = CmsDbSet.AsQueryable().Where(x => (x.Status == status || status == null) && (x.Type == type || type == null)
+			var query = CmsDbSet.AsQueryable().Where(x => (x.Status == status || status == null) && (x.Type == type || type == null)
 			 && (x.CreatedOn >= fromDate || fromDate == null) && (x.CreatedOn <= toDate || toDate == null));
 
-			result.Item = _li.ToList();
+			result.Item = query.ToList();
 
 			return result;
 		}
@@ -61,14 +61,14 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 		{
 			try
 			{
-				var sTITransactions = transactions.Select(x => new STITransaction()
+				var stiTransactions = transactions.Select(x => new STITransaction()
 				{
 					InvoiceId = x.invoiceId,
 					Type = x.type,
 					CreatedOn = DateTime.Now
 				});
 
-				CmsDbSet.AddRange(sTITransactions);
+				CmsDbSet.AddRange(stiTransactions);
 
 				Context.SaveChanges(false);
 				return new ErrorExceptionResult();
@@ -201,13 +201,13 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 				return result;
 			}
 
-			var _li = CmsDbSet.AsQueryable();
+			var query = CmsDbSet.AsQueryable();
 
 			if (includeFunction != null)
 			{
-				_li = includeFunction.Compile().Invoke(_li);
+				query = includeFunction.Compile().Invoke(query);
 			}
-			result.ListItems = _li.ToList();
+			result.ListItems = query.ToList();
 
 			return result;
 		}
