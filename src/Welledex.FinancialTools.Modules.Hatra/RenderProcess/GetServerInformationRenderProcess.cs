@@ -36,16 +36,16 @@ public class GetServerInformationRenderProcess : RenderProcessBase<GetServerInfo
         try
         {
 
-            var ctfiApi = _api.GetServerInformation();
-            if (ctfiApi == null)
+            var apiResult = _api.GetServerInformation();
+            if (apiResult == null)
             {
                 result.IsSuccess = false;
                 result.ErrorMessage = "out Api Is Null";
                 return result;
             }
 
-            result.Item.ServerTime = ctfiApi.ServerTime;
-            result.Item.PublicKeys = ctfiApi.PublicKeys;
+            result.Item.ServerTime = apiResult.ServerTime;
+            result.Item.PublicKeys = apiResult.PublicKeys;
 
 
         }

@@ -35,16 +35,16 @@ public class GetTokenRenderProcess : RenderProcessBase<GetTokenInputRenderModel,
 
         try
         {
-            var ctfiApi = _api.RequestToken();
-            if (ctfiApi == null)
+            var apiResult = _api.RequestToken();
+            if (apiResult == null)
             {
                 result.IsSuccess = false;
                 result.ErrorMessage = "out Api Is Null";
                 return result;
             }
 
-            result.Item.Token = ctfiApi.Token;
-            result.Item.ExpiresIn = ctfiApi.ExpiresIn;
+            result.Item.Token = apiResult.Token;
+            result.Item.ExpiresIn = apiResult.ExpiresIn;
         }
         catch (Exception e)
         {

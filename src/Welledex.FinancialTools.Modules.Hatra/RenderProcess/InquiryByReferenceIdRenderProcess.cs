@@ -36,15 +36,15 @@ public class InquiryByReferenceIdRenderProcess : RenderProcessBase<InquiryByRefe
         try
         {
 
-            var ctfiApi = _api.InquiryByReferenceId(model.ReferenceNumbers);
-            if (ctfiApi == null)
+            var apiResult = _api.InquiryByReferenceId(model.ReferenceNumbers);
+            if (apiResult == null)
             {
                 result.IsSuccess = false;
                 result.ErrorMessage = "out Api Is Null";
                 return result;
             }
 
-            foreach (var item in ctfiApi)
+            foreach (var item in apiResult)
             {
                 result.ListItems.Add(new InquiryByReferenceIdOutputRenderModel
                 {

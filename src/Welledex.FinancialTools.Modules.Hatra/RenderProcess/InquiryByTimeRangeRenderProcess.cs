@@ -36,15 +36,15 @@ public class InquiryByTimeRangeRenderProcess : RenderProcessBase<InquiryByTimeRa
         try
         {
 
-            var ctfiApi = _api.InquiryByTimeRange(model.SearchDateStart, model.SearchDateEnd);
-            if (ctfiApi == null)
+            var apiResult = _api.InquiryByTimeRange(model.SearchDateStart, model.SearchDateEnd);
+            if (apiResult == null)
             {
                 result.IsSuccess = false;
                 result.ErrorMessage = "out Api Is Null";
                 return result;
             }
 
-            foreach (var item in ctfiApi)
+            foreach (var item in apiResult)
             {
                 result.ListItems.Add(new InquiryByTimeRangeOutputRenderModel
                 {

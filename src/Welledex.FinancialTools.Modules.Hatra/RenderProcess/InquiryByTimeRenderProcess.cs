@@ -37,16 +37,16 @@ public class InquiryByTimeRenderProcess : RenderProcessBase<InquiryByTimeInputRe
         try
         {
 
-            var ctfiApi = _api.InquiryByTime(model.SearchDate);
+            var apiResult = _api.InquiryByTime(model.SearchDate);
 
-            if (ctfiApi == null)
+            if (apiResult == null)
             {
                 result.IsSuccess = false;
                 result.ErrorMessage = "out Api Is Null";
                 return result;
             }
 
-            foreach (var item in ctfiApi)
+            foreach (var item in apiResult)
             {
                 result.ListItems.Add(new InquiryByTimeOutputRenderModel
                 {

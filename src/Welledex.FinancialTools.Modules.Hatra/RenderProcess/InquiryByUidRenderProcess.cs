@@ -44,8 +44,8 @@ public class InquiryByUidRenderProcess : RenderProcessBase<InquiryByUidInputRend
                 return result;
             }
 
-            var ctfiApi = _api.InquiryByUidAndFiscalId(new List<UidAndFiscalId> { uidAndFiscalId });
-            foreach (var item in ctfiApi)
+            var apiResult = _api.InquiryByUidAndFiscalId(new List<UidAndFiscalId> { uidAndFiscalId });
+            foreach (var item in apiResult)
             {
                 result.ListItems.Add(new InquiryByUidOutputRenderModel
                 {

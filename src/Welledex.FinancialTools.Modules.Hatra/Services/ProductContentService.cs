@@ -31,9 +31,9 @@ namespace Welledex.FinancialTools.Modules.Hatra.Services
                 return _result;
             }
 
-            ProductContent invoiceContent = CmsDbSet.AsQueryable().Where(x => x.Id.Equals(entityId)).FirstOrDefault();
+            ProductContent productContent = CmsDbSet.AsQueryable().Where(x => x.Id.Equals(entityId)).FirstOrDefault();
 
-            if (invoiceContent == null || invoiceContent.Id.Equals("") || invoiceContent.Id.Equals(null) || invoiceContent.Id.Equals(0) || invoiceContent.Id.Equals(ObjectId.Empty))
+            if (productContent == null || productContent.Id.Equals("") || productContent.Id.Equals(null) || productContent.Id.Equals(0) || productContent.Id.Equals(ObjectId.Empty))
             {
                 _result.IsSuccess = false;
                 _result.ErrorType = CoreInterface.Enums.ResultErrorTypeEnum.KeyNotFound;
@@ -42,7 +42,7 @@ namespace Welledex.FinancialTools.Modules.Hatra.Services
                 return _result;
             }
 
-            _result.Item = invoiceContent;
+            _result.Item = productContent;
 
             return _result;
         }
