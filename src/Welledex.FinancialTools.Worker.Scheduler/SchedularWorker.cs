@@ -30,7 +30,7 @@ namespace Welledex.FinancialTools.Worker.Scheduler
             _logger.LogInformation("Worker Schedular StartAsync: {time}", ClientDateHelper.PersianDateMarker());
             using (IGeneralSettingService generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
-                var resultStatus = generalSettingService.SetStatusCheckService(true);
+                generalSettingService.SetStatusCheckService(true);
             }
             return base.StartAsync(cancellationToken);
         }
@@ -40,7 +40,7 @@ namespace Welledex.FinancialTools.Worker.Scheduler
             Scheduler.Shutdown();
             using (IGeneralSettingService generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
-                var resultStatus = generalSettingService.SetStatusCheckService(false);
+                generalSettingService.SetStatusCheckService(false);
             }
             return base.StopAsync(cancellationToken);
         }

@@ -23,7 +23,6 @@ namespace Welledex.FinancialTools.Worker.Scheduler.WorkerJob
                 context.CancellationToken.ThrowIfCancellationRequested();
             }
 
-            var jobKey = context.JobDetail.Key;
             var dataMap = context.JobDetail.JobDataMap;
             var url = dataMap.GetString("url");
             var method = dataMap.GetString("method");

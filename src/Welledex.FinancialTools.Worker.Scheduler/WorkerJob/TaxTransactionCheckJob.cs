@@ -38,9 +38,9 @@ public class TaxTransactionCheckJob : IJob
         {
             _logger.LogInformation($"JobType:{context.JobDetail.JobType} CheckConnection  End  at {DateTime.Now} ");
 
-            using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+            using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
-                var st = gss.SetStatusCheckInternet(false);
+                generalSettingService.SetStatusCheckInternet(false);
             }
 
             return;
@@ -49,9 +49,9 @@ public class TaxTransactionCheckJob : IJob
         if (WorkerSchedulerIocConfig.IocConfig.GetCmsConfiguration.AppMemory.ActionTaxApiConnectionCheckDate <
             DateTime.UtcNow.AddHours(-1))
         {
-            using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+            using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
-                var st = gss.SetStatusCheckInternet(true);
+                generalSettingService.SetStatusCheckInternet(true);
             }
         }
 
@@ -90,25 +90,25 @@ public class TaxTransactionCheckJob : IJob
                         msg = " بررسی شناسه حافظه و  کلید  خصوصی و  اتصال به سامانه مودیان انجام شد";
                     }
 
-                    using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+                    using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
                     {
-                        var st = gss.SetStatusCheckTaxApi(statusApi, msg);
+                        generalSettingService.SetStatusCheckTaxApi(statusApi, msg);
                         return;
                     }
                 }
                 catch (Exception e)
                 {
                     BusinessPerformance.Performances.PerformanceLogToolsHelper.ErrorToolsHelperSaveLogErrorManually(e, this.GetType());
-                    using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+                    using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
                     {
-                        var st = gss.SetStatusCheckTaxApi(false,
+                        generalSettingService.SetStatusCheckTaxApi(false,
                             "خطا در بررسی شناسه حافظه و یا کلید  خصوصی و یا  اتصال به سامانه مودیان");
                     }
 
                     var msg = "خطا در بررسی شناسه حافظه و یا کلید  خصوصی و یا  اتصال به سامانه مودیان";
-                    using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+                    using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
                     {
-                        var st = gss.SetStatusCheckTaxApi(false, msg);
+                        generalSettingService.SetStatusCheckTaxApi(false, msg);
                         return;
                     }
                 }
@@ -124,9 +124,7 @@ public class TaxTransactionCheckJob : IJob
             return;
         }
 
-        JobKey jobKey = context.JobDetail.Key;
         JobDataMap data = context.JobDetail.JobDataMap;
-        var tempperfx = data.GetString("TempPerfx");
         var rowCount = data.GetInt("RowCount");
         if (rowCount <= 0)
         {
@@ -135,17 +133,16 @@ public class TaxTransactionCheckJob : IJob
 
         try
         {
-            var rs = new ErrorExceptionResult<CheckInvoiceOutputRenderModel>();
-            var st = new CheckInvoicesRenderProcessSoa();
+            var renderProcess = new CheckInvoicesRenderProcessSoa();
             var model = new CheckInvoicesInputRenderModel
             {
                 RowCount = rowCount
             };
-            rs = st.Run(model);
+            var result = renderProcess.Run(model);
 
             this._logger.LogInformation(
                 $"JobType:{context.JobDetail.JobType} Description:{context.JobDetail.Description}  End  at {DateTime.Now} " +
-                ClientJsonHelper.JsonHelperSerializeObject(rs));
+                ClientJsonHelper.JsonHelperSerializeObject(result));
         }
         catch (Exception e)
         {

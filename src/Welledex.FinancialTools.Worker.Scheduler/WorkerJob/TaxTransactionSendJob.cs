@@ -38,9 +38,9 @@ public class TaxTransactionSendJob : IJob
         {
             _logger.LogInformation($"JobType:{context.JobDetail.JobType} CheckConnection  End  at {DateTime.Now} ");
 
-            using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+            using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
-                var st = gss.SetStatusCheckInternet(false);
+                generalSettingService.SetStatusCheckInternet(false);
             }
 
             return;
@@ -49,9 +49,9 @@ public class TaxTransactionSendJob : IJob
         if (WorkerSchedulerIocConfig.IocConfig.GetCmsConfiguration.AppMemory.ActionTaxApiConnectionCheckDate <
             DateTime.UtcNow.AddHours(-1))
         {
-            using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+            using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
-                var st = gss.SetStatusCheckInternet(true);
+                generalSettingService.SetStatusCheckInternet(true);
             }
         }
 
@@ -80,21 +80,21 @@ public class TaxTransactionSendJob : IJob
                     _logger.LogInformation(
                         $"JobType:{context.JobDetail.JobType} CheckConnection  Api Status Is False  at {DateTime.Now} model:" +
                         ClientJsonHelper.JsonHelperSerializeObject(new { taxModel.TaxApiUrl, taxModel.TaxMemoryId }));
-                    using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+                    using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
                     {
                         var msg = "";
                         if (!statusApi)
                             msg = "خطا در بررسی شناسه حافظه و یا کلید  خصوصی و یا  اتصال به سامانه مودیان";
-                        var st = gss.SetStatusCheckTaxApi(statusApi, msg);
+                        generalSettingService.SetStatusCheckTaxApi(statusApi, msg);
                         return;
                     }
                 }
                 catch (Exception e)
                 {
                     BusinessPerformance.Performances.PerformanceLogToolsHelper.ErrorToolsHelperSaveLogErrorManually(e, this.GetType());
-                    using (var gss = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
+                    using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
                     {
-                        var st = gss.SetStatusCheckTaxApi(false,
+                        generalSettingService.SetStatusCheckTaxApi(false,
                             "خطا در بررسی شناسه حافظه و یا کلید  خصوصی و یا  اتصال به سامانه مودیان");
                     }
                 }
@@ -110,9 +110,7 @@ public class TaxTransactionSendJob : IJob
             return;
         }
 
-        JobKey jobKey = context.JobDetail.Key;
         JobDataMap data = context.JobDetail.JobDataMap;
-        var tempperfx = data.GetString("TempPerfx");
         var rowCount = data.GetInt("RowCount");
         if (rowCount <= 0)
         {
@@ -121,17 +119,16 @@ public class TaxTransactionSendJob : IJob
 
         try
         {
-            var rs = new ErrorExceptionResult<SendInvoiceOutputRenderModel>();
-            var st = new SendInvoicesRenderProcessSoa();
+            var renderProcess = new SendInvoicesRenderProcessSoa();
             var model = new SendInvoicesInputRenderModel
             {
                 RowCount = rowCount
             };
-            rs = st.Run(model);
+            var result = renderProcess.Run(model);
 
             this._logger.LogInformation(
                 $"JobType:{context.JobDetail.JobType} Description:{context.JobDetail.Description}  End  at {DateTime.Now} " +
-                ClientJsonHelper.JsonHelperSerializeObject(rs));
+                ClientJsonHelper.JsonHelperSerializeObject(result));
         }
         catch (Exception e)
         {
