@@ -90,7 +90,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 {
                     if (invoiceRes.ErrorType is ResultErrorTypeEnum.NotApproved or ResultErrorTypeEnum.ServiceNumberIsNull)
                     {
-                        resStiTransaction.Item.Status = (byte)SendStiEnum.ErrorInSendInvalidationInvoices;
+                        resStiTransaction.Item.Status = 20;
                         resStiTransaction.Item.JsonResult = invoiceRes.ErrorMessage;
                         var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
                         if (!editResStiTransaction.IsSuccess)
