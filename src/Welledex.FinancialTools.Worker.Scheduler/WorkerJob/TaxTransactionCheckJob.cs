@@ -4,7 +4,6 @@ using Welledex.FinancialTools.Modules.PyramidInterface.Interfaces;
 using Welledex.FinancialTools.Worker.Scheduler.Config;
 using Microsoft.Extensions.Logging;
 using Welledex.Cms.Share.Tools.Helper;
-using Welledex.FinancialTools.CoreInterface.Models;
 using Welledex.FinancialTools.CoreInterface.RenderModels;
 using Welledex.FinancialTools.Soa.RenderProcess;
 using Quartz;
