@@ -101,6 +101,9 @@ public class CheckInvoiceRenderProcess : RenderProcessBase<CheckInvoiceInputRend
                 }
 
                 PyramidIocConfig.IocConfig.GetCmsConfiguration.AppMemory.ActionTaxApiConnectionOrderCheck = true;
+                result.IsSuccess = false;
+                result.ErrorMessage = $"خطا در ایجاد و یا تایید توکن :{ex.Message}";
+                return result;
             }
             #endregion
             #region get invoice from tax

@@ -248,7 +248,7 @@ public  class SendInvalidationInvoicesRenderProcess : RenderProcessBase<SendInvo
         {
             stiTransactionResult.Item.TaxId  = invoiceDtoModelResult.Item.Header.Taxid;
             stiTransactionResult.Item.Status = resHistory.Status;
-            stiTransactionResult.Item.ResultMessage = string.IsNullOrEmpty(resHistory.ErrorsJson) ? "ارسال موفقیت آمیز" : resHistory.ErrorsJson;
+            stiTransactionResult.Item.ResultMessage = string.IsNullOrEmpty(resHistory.ErrorsJson) ? stiTransactionResult.Item.ResultMessage : resHistory.ErrorsJson;
             var editResult = stiTransactionService.Edit(stiTransactionResult.Item);
             if (!editResult.IsSuccess)
             {

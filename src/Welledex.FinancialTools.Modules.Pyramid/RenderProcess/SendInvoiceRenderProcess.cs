@@ -287,7 +287,7 @@ namespace Welledex.FinancialTools.Modules.Pyramid.RenderProcess
                 resStiTransaction.Item.TaxId = invoiceRes.Item.Header.Taxid;
                 resStiTransaction.Item.Status = resHistory.Status;
                 resStiTransaction.Item.ResultMessage = string.IsNullOrEmpty(resHistory.ErrorsJson)?
-                    "ارسال موفقیت آمیز": resHistory.ErrorsJson;
+                    resStiTransaction.Item.ResultMessage: resHistory.ErrorsJson;
                 
                 var editResStiTransaction = serviceSTITransaction.Edit(resStiTransaction.Item);
                 if (!editResStiTransaction.IsSuccess)

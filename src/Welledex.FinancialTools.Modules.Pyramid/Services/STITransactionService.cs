@@ -73,9 +73,9 @@ namespace Welledex.FinancialTools.Modules.Pyramid.Services
 				Context.SaveChanges(false);
 				return new ErrorExceptionResult();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				return new ErrorExceptionResult() { IsSuccess = false, ErrorType = ResultErrorTypeEnum.Exception };
+				return new ErrorExceptionResult() { IsSuccess = false, ErrorType = ResultErrorTypeEnum.Exception, ErrorMessage = ex.Message };
 			}
 		}
 
