@@ -37,7 +37,7 @@ namespace Welledex.FinancialTools.Worker.Scheduler
 
         public override Task StopAsync(CancellationToken cancellationToken)
         {
-            Scheduler.Shutdown();
+            Scheduler?.Shutdown(true, cancellationToken).GetAwaiter().GetResult();
             using (IGeneralSettingService generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
             {
                 generalSettingService.SetStatusCheckService(false);
@@ -56,7 +56,7 @@ namespace Welledex.FinancialTools.Worker.Scheduler
 
                 var job = CreateJob(jobMetadata);
                 var trigger = CreateTrigger(jobMetadata);
-                Scheduler.ScheduleJob(job, trigger, cancellationToken).GetAwaiter();
+                Scheduler.ScheduleJob(job, trigger, cancellationToken).GetAwaiter().GetResult();
             });
 
             await Scheduler.Start(cancellationToken);

@@ -63,9 +63,9 @@ internal static class SmsHelper
         stream.Write(ByteArray, 0, ByteArray.Length);
         stream.Close();
 
-        WebResponse response = req.GetResponse();
-        Stream resStream = response.GetResponseStream();
-        System.IO.StreamReader streamReader = new System.IO.StreamReader(resStream, Encoding.UTF8);
+        using WebResponse response = req.GetResponse();
+        using Stream resStream = response.GetResponseStream();
+        using System.IO.StreamReader streamReader = new System.IO.StreamReader(resStream, Encoding.UTF8);
         if (RESPONSE != "") RESPONSE += "\r\n";
         RESPONSE = streamReader.ReadToEnd();
         return RESPONSE;

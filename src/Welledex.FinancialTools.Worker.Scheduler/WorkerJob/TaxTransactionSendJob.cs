@@ -70,8 +70,6 @@ public class TaxTransactionSendJob : IJob
                 var taxModel = PyramidIocConfig.IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram;
                 try
                 {
-                    WorkerSchedulerIocConfig.IocConfig.GetCmsConfiguration.AppMemory
-                        .ActionTaxApiConnectionLastStatus = false;
                     var statusApi =
                         taxApiService.CheckConnection(taxModel.TaxApiUrl, taxModel.TaxMemoryId, taxModel.TaxPrivateKey);
                     WorkerSchedulerIocConfig.IocConfig.GetCmsConfiguration.AppMemory
@@ -90,6 +88,8 @@ public class TaxTransactionSendJob : IJob
                 }
                 catch (Exception e)
                 {
+                    WorkerSchedulerIocConfig.IocConfig.GetCmsConfiguration.AppMemory
+                        .ActionTaxApiConnectionLastStatus = false;
                     BusinessPerformance.Performances.PerformanceLogToolsHelper.ErrorToolsHelperSaveLogErrorManually(e, this.GetType());
                     using (var generalSettingService = PyramidIocConfig.IocConfig.GetInstance<IGeneralSettingService>())
                     {
