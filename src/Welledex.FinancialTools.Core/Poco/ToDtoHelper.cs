@@ -13,6 +13,7 @@ namespace Welledex.FinancialTools.Core.Poco
         public static InvoiceHeaderDto ToDto(this InvoiceHeaderDtoModel model)
         {
             var dt = model is null ? DateTime.Now.ToLocalTime() : DateTimeHelper.UnixTimestampToDateTime(model.Indatim);
+            model ??= new InvoiceHeaderDtoModel();
             long unixTimestamp  = DateTimeHelper.DateTimeToUnixTimestamp(DateTimeHelper.UnixTimestampToDateTime(model.Indati2m));
             long indatim        = DateTimeHelper.DateTimeToUnixTimestamp(dt);
             return new InvoiceHeaderDto

@@ -54,8 +54,9 @@ internal class CoreTaxApiService : BaseServices.ServiceBase<InvoiceDtoModel>, IC
         {
             tokenModel = TaxApiService.Instance.TaxApis.RequestToken();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            BusinessPerformance.Performances.PerformanceLogToolsHelper.ErrorToolsHelperSaveLogErrorManually(ex, GetType());
         }
 
         if (tokenModel != null && !string.IsNullOrWhiteSpace(tokenModel.Token))
