@@ -20,7 +20,7 @@ namespace Welledex.FinancialTools.Desktop
             this.textBoxPrivateKey.Text = IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxPrivateKey;
         }
 
-        private void actionCheck()
+        private bool actionCheck()
         {
 
             if (string.IsNullOrEmpty(this.textBoxMemoryId.Text))
@@ -30,7 +30,7 @@ namespace Welledex.FinancialTools.Desktop
                 this.listView1.Items.Add(this.textBoxLog.Text);
                 this.listView1.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
                 DevExpress.XtraEditors.XtraMessageBox.Show(this.textBoxLog.Text, "Error");
-                return;
+                return false;
             }
 
             if (!string.IsNullOrEmpty(this.textBoxMemoryId.Text))
@@ -49,7 +49,7 @@ namespace Welledex.FinancialTools.Desktop
                 this.listView1.Items.Add(this.textBoxLog.Text);
                 this.listView1.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
                 DevExpress.XtraEditors.XtraMessageBox.Show(this.textBoxLog.Text, "Error");
-                return;
+                return false;
             }
 
             if (!string.IsNullOrEmpty(this.textBoxPrivateKey.Text))
@@ -75,11 +75,11 @@ namespace Welledex.FinancialTools.Desktop
                     IocConfig.GetCmsConfiguration.AppSettings.FinancialProgram.TaxApiUrl = this.textBoxBaseUrl.Text;
                 }
             }
-
+            return true;
         }
         private void buttonGetServerInformation_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             var _processSoa = new GetServerInformationRenderProcessSoa();
             var input = new GetServerInformationInputRenderModel()
@@ -96,7 +96,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonGetToken_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             var _processSoa = new GetTokenRenderProcessSoa();
             var input = new GetTokenInputRenderModel()
@@ -111,6 +111,8 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonGetFiscalInformation_Click(object sender, System.EventArgs e)
         {
+            if (!this.actionCheck()) return;
+
             var _processSoa = new GetFiscalInformationRenderProcessSoa();
             var input = new GetFiscalInformationInputRenderModel()
             {
@@ -124,7 +126,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonSendInvoiceNumber_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxInvoiceNumber.Text))
             {
@@ -148,7 +150,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonCheckInvoice_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxInvoiceNumber.Text))
             {
@@ -169,7 +171,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonCheckInvoices_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxSendInvoiceRowCount.Text))
             {
@@ -226,7 +228,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonInquiryByUid_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxInquiryByUid.Text))
             {
@@ -251,7 +253,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonInquiryByReferenceId_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (this.textBoxInquiryByReferenceId.Items.Count == 0)
             {
@@ -275,7 +277,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonInquiryByTime_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxInquiryByTime.Text))
             {
@@ -299,7 +301,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonInquiryByTimeRange_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxInquiryByTimeRangeStart.Text))
             {
@@ -333,7 +335,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonGetEconomicCodeInformation_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxGetEconomicCodeInformation.Text))
             {
@@ -357,7 +359,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonSendInvoicesNumber_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxSendInvoiceRowCount.Text))
             {
@@ -414,7 +416,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonGetInvoice_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (string.IsNullOrEmpty(this.textBoxInvoiceNumber.Text))
             {
@@ -438,7 +440,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonSendBatchFactors_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (this.listBoxFactorNumbers.Items.Count == 0)
             {
@@ -461,7 +463,7 @@ namespace Welledex.FinancialTools.Desktop
 
         private void buttonCheckBatchInvoice_Click(object sender, System.EventArgs e)
         {
-            this.actionCheck();
+            if (!this.actionCheck()) return;
 
             if (this.listBoxFactorNumbers.Items.Count == 0)
             {
