@@ -37,14 +37,14 @@ public class InquiryByUidRenderProcess : RenderProcessBase<InquiryByUidInputRend
         try
         {
             var uidAndFiscalId = new UidAndFiscalId(model.Uid, model.MemoryId);
-            if (uidAndFiscalId == null)
+            var apiResult = _api.InquiryByUidAndFiscalId(new List<UidAndFiscalId> { uidAndFiscalId });
+            if (apiResult == null)
             {
                 result.IsSuccess = false;
                 result.ErrorMessage = "out Api Is Null";
                 return result;
             }
 
-            var apiResult = _api.InquiryByUidAndFiscalId(new List<UidAndFiscalId> { uidAndFiscalId });
             foreach (var item in apiResult)
             {
                 result.ListItems.Add(new InquiryByUidOutputRenderModel
