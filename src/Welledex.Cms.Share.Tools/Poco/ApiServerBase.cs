@@ -494,7 +494,7 @@ namespace Welledex.Cms.Share.Tools.Poco
                             int chunkNUmber = 0;
                             Byte[] buffer = new byte[bufferSize];
                             int bytesRead = stream.Read(buffer, 0, bufferSize);
-                            while (bytesRead > 0)
+                            while (bytesRead > 0 && this.IsSuccess)
                             {
                                 chunkNUmber++;
                                 System.IO.MemoryStream ms = new System.IO.MemoryStream(buffer, 0, bytesRead);
