@@ -18,8 +18,11 @@ public abstract class BaseDbContextMsSql : Microsoft.EntityFrameworkCore.DbConte
         {
             lock (createdDatabases)
             {
-                if (createdDatabases.Add(connectionName))
+                if (!createdDatabases.Contains(connectionName))
+                {
                     Database.EnsureCreated();
+                    createdDatabases.Add(connectionName);
+                }
             }
         }
     }
